@@ -35,8 +35,20 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0c0005
 			public const int language_array = 2131492869;
 			
+			// aapt resource value: 0x7f0c0006
+			public const int languageNames = 2131492870;
+			
+			// aapt resource value: 0x7f0c0007
+			public const int languageValues = 2131492871;
+			
 			// aapt resource value: 0x7f0c0004
 			public const int placement_array = 2131492868;
+			
+			// aapt resource value: 0x7f0c0008
+			public const int text_placement_values = 2131492872;
+			
+			// aapt resource value: 0x7f0c0009
+			public const int text_placements = 2131492873;
 			
 			// aapt resource value: 0x7f0c0000
 			public const int titles = 2131492864;
@@ -362,6 +374,9 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090005
 			public const int async = 2131427333;
 			
+			// aapt resource value: 0x7f090046
+			public const int back = 2131427398;
+			
 			// aapt resource value: 0x7f090006
 			public const int blocking = 2131427334;
 			
@@ -413,11 +428,26 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f09001f
 			public const int btnUploadImage = 2131427359;
 			
+			// aapt resource value: 0x7f090047
+			public const int button_skip = 2131427399;
+			
+			// aapt resource value: 0x7f090048
+			public const int buttonShuffle = 2131427400;
+			
+			// aapt resource value: 0x7f090049
+			public const int buttonSkipAdvt = 2131427401;
+			
 			// aapt resource value: 0x7f090032
 			public const int cancel_action = 2131427378;
 			
+			// aapt resource value: 0x7f09004a
+			public const int CardProgressBar = 2131427402;
+			
 			// aapt resource value: 0x7f09003a
 			public const int chronometer = 2131427386;
+			
+			// aapt resource value: 0x7f09004b
+			public const int edittextUserSeed = 2131427403;
 			
 			// aapt resource value: 0x7f090041
 			public const int end_padder = 2131427393;
@@ -437,6 +467,18 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090040
 			public const int icon_group = 2131427392;
 			
+			// aapt resource value: 0x7f09004c
+			public const int imageview = 2131427404;
+			
+			// aapt resource value: 0x7f09004d
+			public const int imageview_layout = 2131427405;
+			
+			// aapt resource value: 0x7f09004e
+			public const int imgThemes = 2131427406;
+			
+			// aapt resource value: 0x7f09004f
+			public const int ImgvAdvertisement = 2131427407;
+			
 			// aapt resource value: 0x7f09003b
 			public const int info = 2131427387;
 			
@@ -452,11 +494,35 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090001
 			public const int line3 = 2131427329;
 			
+			// aapt resource value: 0x7f090050
+			public const int list_view = 2131427408;
+			
 			// aapt resource value: 0x7f090010
 			public const int listView = 2131427344;
 			
 			// aapt resource value: 0x7f090034
 			public const int media_actions = 2131427380;
+			
+			// aapt resource value: 0x7f090051
+			public const int nav_share_Image = 2131427409;
+			
+			// aapt resource value: 0x7f090052
+			public const int navigation_enter_text = 2131427410;
+			
+			// aapt resource value: 0x7f090053
+			public const int navigation_selection_page = 2131427411;
+			
+			// aapt resource value: 0x7f090054
+			public const int navigation_show_images = 2131427412;
+			
+			// aapt resource value: 0x7f090055
+			public const int navigation_templates = 2131427413;
+			
+			// aapt resource value: 0x7f090056
+			public const int navigation_welcome_first_page = 2131427414;
+			
+			// aapt resource value: 0x7f090057
+			public const int next = 2131427415;
 			
 			// aapt resource value: 0x7f090009
 			public const int normal = 2131427337;
@@ -470,8 +536,17 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090036
 			public const int notification_main_column_container = 2131427382;
 			
+			// aapt resource value: 0x7f090058
+			public const int progress_label = 2131427416;
+			
+			// aapt resource value: 0x7f090059
+			public const int progressBar = 2131427417;
+			
 			// aapt resource value: 0x7f090011
 			public const int progressBarHolder = 2131427345;
+			
+			// aapt resource value: 0x7f09005a
+			public const int ProgressBarHolder = 2131427418;
 			
 			// aapt resource value: 0x7f090019
 			public const int progressBarShare = 2131427353;
@@ -491,8 +566,29 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090038
 			public const int right_side = 2131427384;
 			
+			// aapt resource value: 0x7f09005b
+			public const int rotate = 2131427419;
+			
+			// aapt resource value: 0x7f09005c
+			public const int select_all_theme = 2131427420;
+			
+			// aapt resource value: 0x7f09005d
+			public const int select_new_theme = 2131427421;
+			
+			// aapt resource value: 0x7f09005e
+			public const int selectAllThemeGridViewView = 2131427422;
+			
+			// aapt resource value: 0x7f09005f
+			public const int selectimage = 2131427423;
+			
+			// aapt resource value: 0x7f090060
+			public const int selectNewThemeGridViewView = 2131427424;
+			
 			// aapt resource value: 0x7f090033
 			public const int status_bar_latest_event_content = 2131427379;
+			
+			// aapt resource value: 0x7f090061
+			public const int takephoto = 2131427425;
 			
 			// aapt resource value: 0x7f090002
 			public const int text = 2131427330;
@@ -502,6 +598,9 @@ namespace com.ixbetia.caligrafer {
 			
 			// aapt resource value: 0x7f090012
 			public const int textProgressGetImages = 2131427346;
+			
+			// aapt resource value: 0x7f090062
+			public const int themes_container = 2131427426;
 			
 			// aapt resource value: 0x7f090023
 			public const int themeviewall = 2131427363;
@@ -521,11 +620,17 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f090020
 			public const int titleNew = 2131427360;
 			
+			// aapt resource value: 0x7f090063
+			public const int tmpButton = 2131427427;
+			
 			// aapt resource value: 0x7f090025
 			public const int topBar = 2131427365;
 			
 			// aapt resource value: 0x7f090042
 			public const int txtTheme = 2131427394;
+			
+			// aapt resource value: 0x7f090064
+			public const int upload = 2131427428;
 			
 			// aapt resource value: 0x7f09001e
 			public const int viewPager = 2131427358;
@@ -558,6 +663,21 @@ namespace com.ixbetia.caligrafer {
 		}
 		
 		public partial class Layout {
+			
+			// aapt resource value: 0x7f03001a
+			public const int Advtlayout = 2130903066;
+			
+			// aapt resource value: 0x7f03001b
+			public const int fragment_edit_text = 2130903067;
+			
+			// aapt resource value: 0x7f03001c
+			public const int fragment_get_images = 2130903068;
+			
+			// aapt resource value: 0x7f03001d
+			public const int fragment_upload_image = 2130903069;
+			
+			// aapt resource value: 0x7f03001e
+			public const int Homelayout = 2130903070;
 			
 			// aapt resource value: 0x7f030000
 			public const int image_adapter = 2130903040;
@@ -631,8 +751,14 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f030017
 			public const int notification_template_part_time = 2130903063;
 			
+			// aapt resource value: 0x7f03001f
+			public const int ShareImage_Layout = 2130903071;
+			
 			// aapt resource value: 0x7f030018
 			public const int theme_adapter = 2130903064;
+			
+			// aapt resource value: 0x7f030020
+			public const int themes_main = 2130903072;
 			
 			// aapt resource value: 0x7f030019
 			public const int window_title = 2130903065;
@@ -663,20 +789,53 @@ namespace com.ixbetia.caligrafer {
 		
 		public partial class String {
 			
+			// aapt resource value: 0x7f0a0064
+			public const int access_token = 2131099748;
+			
 			// aapt resource value: 0x7f0a0003
 			public const int action_settings = 2131099651;
 			
 			// aapt resource value: 0x7f0a0004
 			public const int action_share = 2131099652;
 			
+			// aapt resource value: 0x7f0a0065
+			public const int adunit = 2131099749;
+			
+			// aapt resource value: 0x7f0a0066
+			public const int adv_img_exit = 2131099750;
+			
+			// aapt resource value: 0x7f0a0067
+			public const int Android = 2131099751;
+			
 			// aapt resource value: 0x7f0a000c
 			public const int app_ad_id = 2131099660;
+			
+			// aapt resource value: 0x7f0a0068
+			public const int app_em = 2131099752;
 			
 			// aapt resource value: 0x7f0a0002
 			public const int app_name = 2131099650;
 			
+			// aapt resource value: 0x7f0a0069
+			public const int app_proceed = 2131099753;
+			
 			// aapt resource value: 0x7f0a0005
 			public const int app_settings = 2131099653;
+			
+			// aapt resource value: 0x7f0a006a
+			public const int app_tag = 2131099754;
+			
+			// aapt resource value: 0x7f0a006b
+			public const int app_toast_trylater = 2131099755;
+			
+			// aapt resource value: 0x7f0a006c
+			public const int app_try_later = 2131099756;
+			
+			// aapt resource value: 0x7f0a006d
+			public const int argument_exception_empty = 2131099757;
+			
+			// aapt resource value: 0x7f0a006e
+			public const int argument_exception_url = 2131099758;
 			
 			// aapt resource value: 0x7f0a000e
 			public const int banner_ad_test_id = 2131099662;
@@ -684,17 +843,62 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a0010
 			public const int banner_ad_unit_id = 2131099664;
 			
+			// aapt resource value: 0x7f0a006f
+			public const int Caligrafer_FileProvider = 2131099759;
+			
 			// aapt resource value: 0x7f0a001e
 			public const int camera_image = 2131099678;
 			
+			// aapt resource value: 0x7f0a0070
+			public const int cant_load_image = 2131099760;
+			
+			// aapt resource value: 0x7f0a0071
+			public const int cant_save = 2131099761;
+			
+			// aapt resource value: 0x7f0a0072
+			public const int cant_share = 2131099762;
+			
 			// aapt resource value: 0x7f0a0000
 			public const int common_google_play_services_unknown_issue = 2131099648;
+			
+			// aapt resource value: 0x7f0a0073
+			public const int conf = 2131099763;
+			
+			// aapt resource value: 0x7f0a0074
+			public const int content_disposition = 2131099764;
 			
 			// aapt resource value: 0x7f0a003b
 			public const int context_share_image = 2131099707;
 			
 			// aapt resource value: 0x7f0a003c
 			public const int context_view_image = 2131099708;
+			
+			// aapt resource value: 0x7f0a0075
+			public const int countdown = 2131099765;
+			
+			// aapt resource value: 0x7f0a0076
+			public const int default_theme_url = 2131099766;
+			
+			// aapt resource value: 0x7f0a0077
+			public const int defaultFalseSharedPreferenceBoolean = 2131099767;
+			
+			// aapt resource value: 0x7f0a0078
+			public const int defaultFontFamily = 2131099768;
+			
+			// aapt resource value: 0x7f0a0079
+			public const int DestinationImagePath = 2131099769;
+			
+			// aapt resource value: 0x7f0a007a
+			public const int device = 2131099770;
+			
+			// aapt resource value: 0x7f0a007b
+			public const int empty_ = 2131099771;
+			
+			// aapt resource value: 0x7f0a007c
+			public const int en_ = 2131099772;
+			
+			// aapt resource value: 0x7f0a007d
+			public const int Error_caused_while_opening_images = 2131099773;
 			
 			// aapt resource value: 0x7f0a003e
 			public const int exit_artwork_message = 2131099710;
@@ -708,6 +912,18 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a003f
 			public const int exit_caligraferart_positive = 2131099711;
 			
+			// aapt resource value: 0x7f0a007e
+			public const int Facing_problem_msg = 2131099774;
+			
+			// aapt resource value: 0x7f0a007f
+			public const int firl = 2131099775;
+			
+			// aapt resource value: 0x7f0a0080
+			public const int frag_edit = 2131099776;
+			
+			// aapt resource value: 0x7f0a0081
+			public const int fullscreen_ad_unit_id = 2131099777;
+			
 			// aapt resource value: 0x7f0a0037
 			public const int image_count_default = 2131099703;
 			
@@ -720,11 +936,17 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a0038
 			public const int image_count_title = 2131099704;
 			
+			// aapt resource value: 0x7f0a0082
+			public const int image_saved = 2131099778;
+			
 			// aapt resource value: 0x7f0a001c
 			public const int image_uri = 2131099676;
 			
 			// aapt resource value: 0x7f0a001b
 			public const int input_text = 2131099675;
+			
+			// aapt resource value: 0x7f0a0083
+			public const int internal_client_key = 2131099779;
 			
 			// aapt resource value: 0x7f0a000d
 			public const int interstitial_ad_test_id = 2131099661;
@@ -732,11 +954,17 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a000f
 			public const int interstitial_ad_unit_id = 2131099663;
 			
+			// aapt resource value: 0x7f0a0084
+			public const int invalidCharactersForFontFamily = 2131099780;
+			
 			// aapt resource value: 0x7f0a0053
 			public const int language_ass = 2131099731;
 			
 			// aapt resource value: 0x7f0a0054
 			public const int language_ban = 2131099732;
+			
+			// aapt resource value: 0x7f0a0085
+			public const int language_code = 2131099781;
 			
 			// aapt resource value: 0x7f0a0055
 			public const int language_dev = 2131099733;
@@ -794,6 +1022,9 @@ namespace com.ixbetia.caligrafer {
 			
 			// aapt resource value: 0x7f0a0051
 			public const int language_title = 2131099729;
+			
+			// aapt resource value: 0x7f0a0086
+			public const int LanguageCode = 2131099782;
 			
 			// aapt resource value: 0x7f0a001f
 			public const int msg_check_connection1 = 2131099679;
@@ -867,6 +1098,9 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a0031
 			public const int msg_upload_image_successful = 2131099697;
 			
+			// aapt resource value: 0x7f0a0087
+			public const int nav_gallery = 2131099783;
+			
 			// aapt resource value: 0x7f0a0042
 			public const int new_caligraferart_message = 2131099714;
 			
@@ -878,6 +1112,15 @@ namespace com.ixbetia.caligrafer {
 			
 			// aapt resource value: 0x7f0a0041
 			public const int new_caligraferart_title = 2131099713;
+			
+			// aapt resource value: 0x7f0a0088
+			public const int new_theme_message = 2131099784;
+			
+			// aapt resource value: 0x7f0a0089
+			public const int no = 2131099785;
+			
+			// aapt resource value: 0x7f0a008a
+			public const int Photos = 2131099786;
 			
 			// aapt resource value: 0x7f0a004c
 			public const int placement_bottom = 2131099724;
@@ -897,8 +1140,62 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a004a
 			public const int placement_top = 2131099722;
 			
+			// aapt resource value: 0x7f0a008b
+			public const int pleaseEnterSomeTextHere = 2131099787;
+			
+			// aapt resource value: 0x7f0a008c
+			public const int ReferenceLetters = 2131099788;
+			
+			// aapt resource value: 0x7f0a008d
+			public const int result = 2131099789;
+			
+			// aapt resource value: 0x7f0a008e
+			public const int save_error_message = 2131099790;
+			
+			// aapt resource value: 0x7f0a008f
+			public const int saved_language = 2131099791;
+			
+			// aapt resource value: 0x7f0a0090
+			public const int saved_theme = 2131099792;
+			
+			// aapt resource value: 0x7f0a0091
+			public const int saved_user_language = 2131099793;
+			
+			// aapt resource value: 0x7f0a0092
+			public const int sec2 = 2131099794;
+			
 			// aapt resource value: 0x7f0a0047
 			public const int seconds = 2131099719;
+			
+			// aapt resource value: 0x7f0a0093
+			public const int select_language = 2131099795;
+			
+			// aapt resource value: 0x7f0a0094
+			public const int SelectedImageReferenceLetter = 2131099796;
+			
+			// aapt resource value: 0x7f0a0095
+			public const int SelectSignReference = 2131099797;
+			
+			// aapt resource value: 0x7f0a0096
+			public const int service_path = 2131099798;
+			
+			// aapt resource value: 0x7f0a0097
+			public const int share_error_message = 2131099799;
+			
+			// aapt resource value: 0x7f0a0098
+			public const int share_via = 2131099800;
+			
+			// aapt resource value: 0x7f0a0099
+			public const int sharedPreferenceDisplayLastImageListKey = 2131099801;
+			
+			// aapt resource value: 0x7f0a009a
+			public const int sharedPreferenceNumberOfImagesKey = 2131099802;
+			
+			// aapt resource value: 0x7f0a009b
+			public const int sharedPreferenceSelectedFontFamilyKey = 2131099803;
+			
+			// aapt resource value: 0x7f0a009c
+			public const int sharedPreferenceUserInputKey = 2131099804;
 			
 			// aapt resource value: 0x7f0a0045
 			public const int skip_ad = 2131099717;
@@ -906,11 +1203,35 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a0046
 			public const int skip_in = 2131099718;
 			
+			// aapt resource value: 0x7f0a009d
+			public const int slash = 2131099805;
+			
+			// aapt resource value: 0x7f0a009e
+			public const int ST3 = 2131099806;
+			
+			// aapt resource value: 0x7f0a009f
+			public const int static_images_path = 2131099807;
+			
 			// aapt resource value: 0x7f0a0001
 			public const int status_bar_notification_info_overflow = 2131099649;
 			
+			// aapt resource value: 0x7f0a00a0
+			public const int system_toast_network_operation_failed = 2131099808;
+			
+			// aapt resource value: 0x7f0a00a1
+			public const int Tag = 2131099809;
+			
+			// aapt resource value: 0x7f0a00a2
+			public const int text_placement = 2131099810;
+			
 			// aapt resource value: 0x7f0a0048
 			public const int text_placement_preference = 2131099720;
+			
+			// aapt resource value: 0x7f0a00a3
+			public const int text_placement_selection_close_btn = 2131099811;
+			
+			// aapt resource value: 0x7f0a00a4
+			public const int text_placement_selection_title = 2131099812;
 			
 			// aapt resource value: 0x7f0a0008
 			public const int theme_preference = 2131099656;
@@ -921,8 +1242,20 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a001a
 			public const int themes = 2131099674;
 			
+			// aapt resource value: 0x7f0a00a5
+			public const int translation_id = 2131099813;
+			
 			// aapt resource value: 0x7f0a0011
 			public const int type_here = 2131099665;
+			
+			// aapt resource value: 0x7f0a00a6
+			public const int unable_to_create_text_placement_dialog = 2131099814;
+			
+			// aapt resource value: 0x7f0a00a7
+			public const int upload_error_message = 2131099815;
+			
+			// aapt resource value: 0x7f0a00a8
+			public const int upload_fail_message = 2131099816;
 			
 			// aapt resource value: 0x7f0a0009
 			public const int upload_filepath = 2131099657;
@@ -930,8 +1263,32 @@ namespace com.ixbetia.caligrafer {
 			// aapt resource value: 0x7f0a001d
 			public const int upload_image = 2131099677;
 			
+			// aapt resource value: 0x7f0a00a9
+			public const int upload_success_message = 2131099817;
+			
 			// aapt resource value: 0x7f0a000a
 			public const int uploaded_filepath = 2131099658;
+			
+			// aapt resource value: 0x7f0a00aa
+			public const int uploaded_image_path = 2131099818;
+			
+			// aapt resource value: 0x7f0a00ab
+			public const int uploaded_image_url = 2131099819;
+			
+			// aapt resource value: 0x7f0a00ac
+			public const int uri_base = 2131099820;
+			
+			// aapt resource value: 0x7f0a00ad
+			public const int uri_get_images = 2131099821;
+			
+			// aapt resource value: 0x7f0a00ae
+			public const int uri_get_themes = 2131099822;
+			
+			// aapt resource value: 0x7f0a00af
+			public const int uri_images = 2131099823;
+			
+			// aapt resource value: 0x7f0a00b0
+			public const int uri_upload_image = 2131099824;
 			
 			// aapt resource value: 0x7f0a0016
 			public const int url_getimages = 2131099670;
@@ -962,6 +1319,12 @@ namespace com.ixbetia.caligrafer {
 			
 			// aapt resource value: 0x7f0a0007
 			public const int user_preferences_summary = 2131099655;
+			
+			// aapt resource value: 0x7f0a00b1
+			public const int want_to_share_message = 2131099825;
+			
+			// aapt resource value: 0x7f0a00b2
+			public const int yes = 2131099826;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

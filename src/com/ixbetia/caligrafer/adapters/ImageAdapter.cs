@@ -54,8 +54,8 @@ namespace com.ixbetia.caligrafer.adapters
             View view = convertView;
 
             // An entry equal to this marker string, in any case, is a slot for a banner ad instead
-            // of an image.
-            if (_imageUrls[position].Equals("ca-app-pub-1000~1001", StringComparison.CurrentCultureIgnoreCase))
+            // of an image; GetImagesFragment inserts it.
+            if (_imageUrls[position].Equals("CustomAd", StringComparison.CurrentCultureIgnoreCase))
             {
                 // add admob
                 if (view == null)

@@ -15,9 +15,9 @@ namespace com.ixbetia.caligrafer.adapters
         public ThemeAdapter(Context context, string themes)
 		{
 			_context = context;
-            // Themes arrive as one comma-separated string, e.g. "a,b" gives two rows; an empty
-            // string gives one empty row and a null string throws.
-            _themes = themes.Split(',').ToList();
+            // Themes arrive as one ';'-joined string, e.g. "a;b;" gives two rows; empty entries
+            // are dropped and a null string throws.
+            _themes = themes.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 		}
 
 		public override string this[int position]

@@ -12,8 +12,6 @@ using com.ixbetia.caligrafer.@global;
 using com.ixbetia.caligrafer.@global.stl;
 using com.ixbetia.caligrafer.networkmanager;
 using Java.Lang;
-using Java.Security;
-using Org.Json;
 using System;
 using System.Collections.Generic;
 using System.Json;

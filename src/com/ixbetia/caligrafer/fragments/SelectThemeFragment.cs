@@ -17,7 +17,6 @@ using Android.Content;
 using Android.Preferences;
 #endregion
 
-using Xamarin.Android.Net;
 
 using Android.Views.InputMethods;
 using Fragment = Android.Support.V4.App.Fragment;
@@ -196,7 +195,7 @@ namespace com.ixbetia.caligrafer.fragments
 			
 			// When there is no network or it is still connecting, nothing is fetched and only the
 			// loader is hidden.
-			if (NetworkStatusMonitor.State == NetworkStatus.Not_Available || NetworkStatusMonitor.State == NetworkStatus.Connecting)
+			if (NetworkStatusMonitor.State == NetworkStatusMonitor.NetworkState.Not_Available || NetworkStatusMonitor.State == NetworkStatusMonitor.NetworkState.Connecting)
 			{
 				OutAnimation();
 			}

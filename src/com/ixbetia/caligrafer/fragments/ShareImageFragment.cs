@@ -62,7 +62,7 @@ namespace com.ixbetia.caligrafer.fragments
                 _back.Click += delegate {
                     try
                     {
-                                ((MainActivity)Activity).SetPreviousPage(typeof(SelectionFragment));
+                                ((MainActivity)Activity).SetPreviousPage(typeof(SelectThemeFragment));
                             }
                     catch (Exception ex)
                     {

@@ -19,6 +19,11 @@ namespace com.ixbetia.caligrafer.@global
 {
     internal class AppPathManager
     {
+        /// <summary>
+        /// Log tag for caught errors.
+        /// </summary>
+        public const string ERRORTAG = "Caligrafer";
+
         public AppPathManager()
         {
         }

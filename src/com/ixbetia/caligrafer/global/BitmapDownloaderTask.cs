@@ -9,7 +9,6 @@ using System.Net;
 using Java.Lang;
 using Android.Views;
 
-using Java.Net;
 using com.ixbetia.caligrafer.@global;
 
 namespace com.ixbetia.caligrafer.@global
