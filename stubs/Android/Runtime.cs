@@ -117,7 +117,6 @@ namespace Android.Runtime
                 Dialogs.Clear();
                 ShownAd = null;
                 Request = null;
-                Network = true;
                 StartActivity(launcher, null);
             });
         }

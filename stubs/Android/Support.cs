@@ -206,7 +206,7 @@ namespace Android.Support.V4.Content
         {
             if (!AppFiles.Authorities.Contains(authority))
                 throw new ArgumentException("Couldn't find meta-data for provider with authority " + authority);
-            return Android.Net.Uri.Parse("content://" + authority + Root + System.Uri.EscapeUriString(file.AbsolutePath));
+            return Android.Net.Uri.Parse("content://" + authority + Root + file.AbsolutePath);
         }
 
         /// <summary>The file behind a URI that this provider, MediaStore or the file scheme gave.</summary>

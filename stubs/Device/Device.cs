@@ -25,9 +25,10 @@ namespace Device
         readonly Dictionary<string, int> _ids;
 
         /// <summary>Starts the app on the phone; every line it shows goes to output (else the console).</summary>
-        public Phone(Action<string> output = null)
+        public Phone(Action<string> output = null, bool network = true)
         {
             if (output != null) Android.Runtime.Phone.Out = output;
+            Android.Runtime.Phone.Network = network;
             var app = Assembly.Load("Caligrafer");
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             _ids = app.GetTypes().First(t => t.Name == "Id" && t.DeclaringType?.Name == "Resource")

@@ -109,7 +109,7 @@ namespace com.ixbetia.caligrafer.fragments
                 // The saved copy drops the "_thumb" marker, so "a_thumb.jpg" is stored as "a.jpg".
                 fileName = fileName.Replace("_thumb", "");
                 var fileExtension = Path.GetExtension(url);
-                var externalPath = AppPathManager.GetStorageFilePath(Path.GetDirectoryName(url) + fileName + fileExtension);
+                var externalPath = AppPathManager.GetStorageFilePath(fileName + fileExtension);
                 // A cached file is used directly, with no overlay or button changes. Only the else
                 // branch downloads.
                 if (File.Exists(localPath))
