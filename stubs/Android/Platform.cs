@@ -15,9 +15,13 @@ namespace Android.OS
     {
         static Task _last = Task.CompletedTask;
 
+        /// <summary>Counts the app's starts: a task left by an earlier run of the app is dropped.</summary>
+        internal static int Run;
+
         internal static void Serial(Action work)
         {
-            lock (typeof(AsyncTask)) _last = _last.ContinueWith(_ => work(), TaskScheduler.Default);
+            int run = Run;
+            lock (typeof(AsyncTask)) _last = _last.ContinueWith(_ => { if (run == Run) work(); }, TaskScheduler.Default);
         }
     }
 

@@ -45,6 +45,7 @@ namespace Android.Runtime
         public static PendingRequest Request;
         public static bool Network = true;
 
+        static Dictionary<FieldInfo, object> _statics;
         static readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         static readonly Thread _ui;
 
@@ -111,8 +112,15 @@ namespace Android.Runtime
         {
             Send(() =>
             {
-                foreach (var type in launcher.Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.ContainsGenericParameters))
-                    type.TypeInitializer.Invoke(null, null);
+                var types = launcher.Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+                if (_statics == null)
+                {
+                    types.ForEach(t => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle));
+                    _statics = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+                }
+                foreach (var (field, value) in _statics) field.SetValue(null, value);
+                Android.OS.AsyncTask.Run++;
                 Android.Preferences.PreferenceManager.Reset();
                 Dialogs.Clear();
                 ShownAd = null;

@@ -90,11 +90,11 @@ namespace App.Tests
             throw new Xunit.Sdk.XunitException("not shown: " + text + "\n" + string.Join("\n", Lines));
         }
 
-        public string WaitForScreen(string text, int seconds = 10)
+        public string WaitForScreen(string text, int seconds = 10, bool shown = true)
         {
             var clock = Stopwatch.StartNew();
             string screen;
-            while (!(screen = Phone.Screen()).Contains(text))
+            while ((screen = Phone.Screen()).Contains(text) != shown)
             {
                 if (clock.Elapsed.TotalSeconds > seconds) throw new Xunit.Sdk.XunitException("not on screen: " + text + "\n" + screen);
                 Thread.Sleep(100);
