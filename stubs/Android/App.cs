@@ -31,7 +31,7 @@ namespace Android.App
     public class Activity : Context
     {
         public View ContentView { get; private set; }
-        public IMenu Menu { get; private set; }
+        IMenu _menu;
         internal bool NoHistory => GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true;
 
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
@@ -45,13 +45,13 @@ namespace Android.App
         /// <summary>The options menu as the device opens it: created once, then an item is selected.</summary>
         public bool SelectMenuItem(int id)
         {
-            if (Menu == null)
+            if (_menu == null)
             {
                 var menu = new Menu();
                 if (!OnCreateOptionsMenu(menu)) return false;
-                Menu = menu;
+                _menu = menu;
             }
-            var item = Menu.FindItem(id);
+            var item = _menu.FindItem(id);
             return item != null && OnOptionsItemSelected(item);
         }
 

@@ -132,7 +132,6 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         void Apply();
-        bool Commit();
     }
 
     public interface ISharedPreferencesOnSharedPreferenceChangeListener
@@ -180,7 +179,6 @@ namespace Android.Content
 
             public Cursor(string[] columns, string path) { _columns = columns; _path = path; }
 
-            public int Count => 1;
             public bool MoveToFirst() { _position = 0; return true; }
 
             public int GetColumnIndexOrThrow(string columnName)
@@ -205,7 +203,6 @@ namespace Android.Database
 {
     public interface ICursor : IDisposable
     {
-        int Count { get; }
         bool MoveToFirst();
         int GetColumnIndexOrThrow(string columnName);
         string GetString(int columnIndex);
@@ -220,7 +217,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName;
         public string VersionName;
     }
 
@@ -229,7 +225,7 @@ namespace Android.Content.PM
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
         {
             if (packageName != AppFiles.Package) throw new ArgumentException("NameNotFoundException: " + packageName);
-            return new PackageInfo { PackageName = packageName, VersionName = AppFiles.VersionName };
+            return new PackageInfo { VersionName = AppFiles.VersionName };
         }
     }
 }

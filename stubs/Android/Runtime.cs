@@ -21,7 +21,7 @@ namespace Android.Runtime
         public string Name { get; }
     }
 
-    public enum JniHandleOwnership { DoNotTransfer, TransferLocalRef }
+    public enum JniHandleOwnership { DoNotTransfer }
 
     public static class ResourceIdManager
     {

@@ -40,7 +40,6 @@ namespace Android.Preferences
             }
 
             public void Apply() { }
-            public bool Commit() => true;
 
             public void RegisterOnSharedPreferenceChangeListener(ISharedPreferencesOnSharedPreferenceChangeListener listener) => _listeners.Add(listener);
         }

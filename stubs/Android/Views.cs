@@ -41,7 +41,6 @@ namespace Android.Views
         public class TouchEventArgs : EventArgs
         {
             public bool Handled { get; set; }
-            public MotionEvent Event { get; set; }
         }
 
         public void ClearAnimation() => Animation = null;
@@ -58,7 +57,7 @@ namespace Android.Views
         public bool DispatchTouchEvent(MotionEvent e)
         {
             if (Touch == null) return OnTouchEvent(e);
-            var args = new TouchEventArgs { Handled = true, Event = e };
+            var args = new TouchEventArgs { Handled = true };
             Touch(this, args);
             return args.Handled;
         }
@@ -165,7 +164,6 @@ namespace Android.Views
     public interface IMenuItem
     {
         int ItemId { get; }
-        string Title { get; }
     }
 
     public interface IMenu
@@ -182,7 +180,6 @@ namespace Android.Views
     class MenuItem : Java.Lang.Object, IMenuItem
     {
         public int ItemId { get; set; }
-        public string Title { get; set; }
     }
 
     public class MenuInflater : Java.Lang.Object
@@ -192,11 +189,7 @@ namespace Android.Views
             foreach (var item in AppFiles.Load(menuRes).Elements("item"))
             {
                 string id = (string)item.Attribute(AppFiles.AndroidNs + "id");
-                ((Menu)menu).Items.Add(new MenuItem
-                {
-                    ItemId = AppFiles.IdOf("Id", id.Substring(id.IndexOf('/') + 1)),
-                    Title = AppFiles.Resolve((string)item.Attribute(AppFiles.AndroidNs + "title")),
-                });
+                ((Menu)menu).Items.Add(new MenuItem { ItemId = AppFiles.IdOf("Id", id.Substring(id.IndexOf('/') + 1)) });
             }
         }
     }
@@ -218,10 +211,10 @@ namespace Android.Views.Animations
 namespace Android.Views.InputMethods
 {
     [Flags]
-    public enum ShowFlags { Implicit = 1, Forced = 2 }
+    public enum ShowFlags { Forced = 2 }
 
     [Flags]
-    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum HideSoftInputFlags { ImplicitOnly = 1 }
 
     public class InputMethodManager : Java.Lang.Object
     {

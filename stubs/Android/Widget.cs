@@ -85,16 +85,6 @@ namespace Android.Widget
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class ScrollView : ViewGroup
-    {
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public interface IListAdapter
     {
         int Count { get; }
@@ -158,9 +148,8 @@ namespace Android.Widget
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(int position, View view) { Position = position; View = view; }
+            public ItemClickEventArgs(int position) { Position = position; }
             public int Position { get; }
-            public View View { get; }
         }
 
         public Java.Lang.Object GetItemAtPosition(int position) => _adapter?.GetItem(position);
@@ -168,7 +157,7 @@ namespace Android.Widget
         public void PerformItemClick(int position)
         {
             if (position < 0 || position >= _rows.Count) throw new ArgumentOutOfRangeException(nameof(position));
-            ItemClick?.Invoke(this, new ItemClickEventArgs(position, _rows[position]));
+            ItemClick?.Invoke(this, new ItemClickEventArgs(position));
         }
     }
 
