@@ -15,7 +15,7 @@ namespace App.Tests
         private const int Success = 1;
         private const int ErrorCode = 2;
 
-        // GTDE keeps its key in one static field, so every test uses the app's own key.
+        // Every test uses the app's own key.
         private readonly GTDE _gtde = new GTDE(ST.dis);
 
         [Fact]
@@ -25,6 +25,13 @@ namespace App.Tests
             Assert.NotEqual("Caligrafer~1.0 text", cipher);
             Assert.Equal(Success, _gtde.GTDE4(cipher, out string plain));
             Assert.Equal("Caligrafer~1.0 text", plain);
+            // The end marker in the text itself, and characters past U+00FF, come back whole.
+            foreach (string text in new[] { "<root>a</root> tail", "Grüße, 日本" })
+            {
+                Assert.Equal(Success, _gtde.GTDE3(text, out cipher));
+                Assert.Equal(Success, _gtde.GTDE4(cipher, out plain));
+                Assert.Equal(text, plain);
+            }
         }
 
         [Fact]
@@ -34,6 +41,10 @@ namespace App.Tests
             Assert.Equal(Success, _gtde.GTDE1(input, out byte[] cipher));
             Assert.Equal(Success, _gtde.GTDE2(cipher, out byte[] plain));
             Assert.Equal(input, plain);
+            // An odd length, with zeros at even places.
+            Assert.Equal(Success, _gtde.GTDE1(new byte[] { 0, 1, 0 }, out cipher));
+            Assert.Equal(Success, _gtde.GTDE2(cipher, out plain));
+            Assert.Equal(new byte[] { 0, 1, 0 }, plain);
         }
 
         [Fact]
@@ -44,11 +55,11 @@ namespace App.Tests
             string plain = Path.GetTempFileName();
             try
             {
-                File.WriteAllText(source, "line one\nline two");
+                File.WriteAllText(source, "line one</root>\nline two");
                 Assert.Equal(Success, _gtde.GTDE5(source, cipher));
                 Assert.DoesNotContain("line one", File.ReadAllText(cipher));
                 Assert.Equal(Success, _gtde.GTDE6(cipher, plain));
-                Assert.Equal("line one\nline two", File.ReadAllText(plain));
+                Assert.Equal("line one</root>\nline two", File.ReadAllText(plain));
             }
             finally
             {

@@ -16,6 +16,9 @@ namespace QuaviTro.GTCES
     /// </summary>
     public class GTDE
     {
+        // the key of this instance
+        private string sKey;
+
         /// <summary>
         ///  This constructor is used to initialize the encryption key
         /// </summary>
@@ -24,6 +27,7 @@ namespace QuaviTro.GTCES
         {
             // perform the assignment
             BaseSystemConstants.BLOW_FISH_KEY = sP1;
+            sKey = sP1;
         }
 
 
@@ -45,12 +49,20 @@ namespace QuaviTro.GTCES
                 // Check the lengths
                 if (baP1.Length != 0)
                 {
-                    // perform the assignment
-                    iInputTextLength = baP1.Length;
+                    // perform the assignment: the data goes after its length (4 bytes), so GTDE2
+                    // gives back exactly these bytes
+                    iInputTextLength = baP1.Length + 4;
                     iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                    if ((baR = BaseCryptoUtil.Encrypt(baP1, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)) != null)
+                    byte[] baIn = new byte[iInputTextLength];
+                    BitConverter.GetBytes(baP1.Length).CopyTo(baIn, 0);
+                    baP1.CopyTo(baIn, 4);
+                    if ((baR = BaseCryptoUtil.Encrypt(baIn, sKey, iBlowFishSize)) != null)
                     {
                         baP2 = baR;
+                    }
+                    else
+                    {
+                        return Constants.ERROR_CODE;
                     }
                 }
                 else
@@ -86,17 +98,11 @@ namespace QuaviTro.GTCES
                     // perform the assignment
                     iInputTextLength = baP1.Length;
                     iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                    if ((baR = BaseCryptoUtil.Decrypt(baP1, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)) != null)
+                    if ((baR = BaseCryptoUtil.Decrypt(baP1, sKey, iBlowFishSize)) != null)
                     {
-                        for (int i = 0; i < baR.Length; i += 2)
-                        {
-                            if (baR[i] == 0)
-                            {
-                                Array.Resize(ref baR, i);
-                                baP2 = baR;
-                                break;
-                            }
-                        }
+                        // the first 4 bytes hold the length of the data (see GTDE1)
+                        baP2 = new byte[BitConverter.ToInt32(baR, 0)];
+                        Array.Copy(baR, 4, baP2, 0, baP2.Length);
                     }
                     else
                     {
@@ -133,16 +139,18 @@ namespace QuaviTro.GTCES
                 // Check the lengths
                 if (sP1.Length != 0)
                 {
-                    // perform the assignment
-                    if (!sP1.Contains(Constants.EOF))
-                    {
-                        sP1 = sP1 + (Constants.EOF);
-                    }
-                    iInputTextLength = sP1.Length;
+                    // perform the assignment: the end marker is always added, and GTDE4 cuts at
+                    // the last one, so a text that holds the marker itself comes back whole
+                    sP1 = sP1 + (Constants.EOF);
+                    iInputTextLength = Encoding.UTF8.GetByteCount(sP1);
                     iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                    if (String.Empty != (sR = BaseCryptoUtil.Encrypt(sP1, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)))
+                    if (String.Empty != (sR = BaseCryptoUtil.Encrypt(sP1, sKey, iBlowFishSize)))
                     {
                         sP2 = sR;
+                    }
+                    else
+                    {
+                        return Constants.ERROR_CODE;
                     }
                 }
                 else
@@ -183,9 +191,9 @@ namespace QuaviTro.GTCES
                     // perform the assignment
                     iInputTextLength = sP1.Length;
                     iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                    if (String.Empty != (sR = BaseCryptoUtil.Decrypt(sP1, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)))
+                    if (String.Empty != (sR = BaseCryptoUtil.Decrypt(sP1, sKey, iBlowFishSize)))
                     {
-                        iDelimPos = sR.IndexOf(Constants.EOF);
+                        iDelimPos = sR.LastIndexOf(Constants.EOF);
                         sTempText = sR.Remove(iDelimPos);
                     }
                     else
@@ -228,15 +236,12 @@ namespace QuaviTro.GTCES
                 {
                     try
                     {
-                        // perform assignments
+                        // perform assignments: the end marker is always added (see GTDE3)
                         sOutputString = sr.ReadToEnd().Trim();
-                        if (!sOutputString.Contains(Constants.EOF))
-                        {
-                            sOutputString = sOutputString + (Constants.EOF);
-                        }
-                        iInputTextLength = sOutputString.Length;
+                        sOutputString = sOutputString + (Constants.EOF);
+                        iInputTextLength = Encoding.UTF8.GetByteCount(sOutputString);
                         iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                        if (String.Empty == (sOutputString = BaseCryptoUtil.Encrypt(sOutputString, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)))
+                        if (String.Empty == (sOutputString = BaseCryptoUtil.Encrypt(sOutputString, sKey, iBlowFishSize)))
                         {
                             return Constants.ERROR_CODE;
                         }
@@ -307,7 +312,7 @@ namespace QuaviTro.GTCES
                     sEncStr = sr.ReadToEnd().Trim();
                     iInputTextLength = sEncStr.Length;
                     iBlowFishSize = (iInputTextLength < 100) ? 1024 : 1024 * ((iInputTextLength / 1024) + 1);
-                    if (String.Empty == (sEncStr = BaseCryptoUtil.Decrypt(sEncStr, BaseSystemConstants.BLOW_FISH_KEY, iBlowFishSize)))
+                    if (String.Empty == (sEncStr = BaseCryptoUtil.Decrypt(sEncStr, sKey, iBlowFishSize)))
                     {
                         return Constants.ERROR_CODE;
                     }
@@ -325,7 +330,7 @@ namespace QuaviTro.GTCES
                 {
                     // perform file operations
                     // write the output to target file
-                    iDelimpos = sEncStr.IndexOf(Constants.EOF);
+                    iDelimpos = sEncStr.LastIndexOf(Constants.EOF);
                     sDecryptedText = sEncStr.Remove(iDelimpos);
                     sw.Write(sDecryptedText);
                 }

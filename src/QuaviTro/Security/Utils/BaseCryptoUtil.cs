@@ -3,6 +3,7 @@ BaseCryptoUtil.cs : This class provides methods for encrytion and decryption usi
 ***************************************************************************************************/
 
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace QuaviTro.Security.Utils
@@ -135,9 +136,11 @@ namespace QuaviTro.Security.Utils
                 BlowfishNET.BlowfishECB objBFECB = new BlowfishNET.BlowfishECB(arrBFKey, 0, arrBFKey.Length);
                 byte[] arrInpBuff = new byte[BlowFishSize + 1];
                 byte[] arrOutBuff = new byte[BlowFishSize + 1];
-                for (i = 0; i < strText.Length; i++)
+                // the text goes in as UTF-8, so no character loses its upper bits
+                byte[] arrText = Encoding.UTF8.GetBytes(strText);
+                for (i = 0; i < arrText.Length; i++)
                 {
-                    arrInpBuff[i] = (byte)strText[i];
+                    arrInpBuff[i] = arrText[i];
                 }
                 int iLength = objBFECB.Encrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
                 string encryptedText = Convert.ToBase64String(arrOutBuff, 0, iLength);
@@ -174,12 +177,13 @@ namespace QuaviTro.Security.Utils
                     arrInpBuff[i] = arrByteData[i];
                 }
                 int iPlainTextDatalen = objBFECB.Decrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
-                string strPlainText = "";
+                List<byte> arrPlainText = new List<byte>();
                 for (i = 0; i < arrOutBuff.Length; i++)
                 {
                     if (arrOutBuff[i] != 0)
-                        strPlainText += ((char)arrOutBuff[i]).ToString();
+                        arrPlainText.Add(arrOutBuff[i]);
                 }
+                string strPlainText = Encoding.UTF8.GetString(arrPlainText.ToArray());
                 return strPlainText;
             }
             catch
