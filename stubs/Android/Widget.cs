@@ -101,6 +101,8 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
+        public virtual int ViewTypeCount => 1;
+        public virtual int GetItemViewType(int position) => 0;
 
         public void NotifyDataSetChanged() => Phone.Run(() => Changed?.Invoke());
     }

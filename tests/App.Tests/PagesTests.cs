@@ -1,5 +1,12 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
+using Android.Runtime;
+using Android.Widget;
 using com.ixbetia.caligrafer;
+using com.ixbetia.caligrafer.adapters;
+using com.ixbetia.caligrafer.fragments;
 using Xunit;
 
 namespace App.Tests
@@ -20,9 +27,15 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Themes_ServiceStopped_ToastAfterTheWait_AndTheDefaultThemeAlone()
+        public void Themes_ServiceStopped_ScreenAnswersWhileTheAdWaits_ToastAndTheDefaultThemeAlone()
         {
-            using var app = AppSession.AtThemePage(serviceRunning: false);
+            using var app = new AppSession(serviceRunning: false);
+            app.WaitFor("dialog: Select a language");
+            // The static ad's fetch has failed by now, and its wait keeps the screen free.
+            System.Threading.Thread.Sleep(1000);
+            var clock = Stopwatch.StartNew();
+            app.Run("choose 0", "ok");
+            Assert.InRange(clock.Elapsed.TotalSeconds, 0, 3);
             app.WaitFor("toast: " + AppSession.Text(Resource.String.system_toast_network_operation_failed), 40);
             string screen = app.WaitForScreen("selectAllThemeGridViewView 1 rows");
             Assert.Contains("[0] txtTheme \"DejaVu Sans\"", screen);
@@ -61,6 +74,16 @@ namespace App.Tests
             Assert.Contains("list_view 22 rows", screen);
             var adRows = screen.Split('\n').Where(l => l.Contains("adView")).Select(l => l.Trim().Split(' ')[0]);
             Assert.Equal(new[] { "[8]", "[16]" }, adRows);
+            // An empty list is taken, and a list of one image loads it.
+            var row = Phone.Send(() =>
+            {
+                var list = Phone.Top.ContentView.FindViewById<ListView>(Resource.Id.list_view);
+                var adapter = new ImageAdapter();
+                adapter.AddImages(Phone.Top, new List<string>());
+                adapter.AddImages(Phone.Top, new List<string> { (string)list.GetItemAtPosition(0) });
+                return adapter.GetView(0, null, list);
+            });
+            Assert.NotNull(row.FindViewById<ImageView>(Resource.Id.adaptImage).Drawable);
         }
 
         [Fact]
@@ -92,7 +115,10 @@ namespace App.Tests
             // no grid shows either, so the text page is opened as a theme pick does.
             using var app = new AppSession(network: false);
             app.WaitFor("activity: MainActivity");
-            Android.Runtime.Phone.Send(() => ((MainActivity)Android.Runtime.Phone.Top).SetNextPage(Resource.String.frag_edit));
+            Phone.Send(() => ((MainActivity)Phone.Top).SetNextPage(Resource.String.frag_edit));
+            // An interstitial that could not be made leaves its field null, as OnCreateView allows.
+            var advt = ((MainActivity)Phone.Top).GetFragmentInstance(typeof(AdvtFragment));
+            typeof(AdvtFragment).GetField("mInterstitialAd", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(advt, null);
             app.Run("type edittextUserSeed Hello", "tap buttonShuffle");
             app.WaitFor("page: 2");
             Assert.Contains("buttonSkipAdvt \"Skip in 10/10 s\" disabled", app.Phone.Screen());

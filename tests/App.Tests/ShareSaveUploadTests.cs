@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
+using Android.Preferences;
 using Android.Graphics.Drawables;
 using Android.Support.V4.Content;
 using Android.Widget;
@@ -32,6 +34,15 @@ namespace App.Tests
             string path = Path.Combine(Path.GetTempPath(), "photo-" + Guid.NewGuid().ToString("N") + ".jpg");
             File.WriteAllBytes(path, jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray());
             return path;
+        }
+
+        /// <summary>The upload page's preview, as the user sees it.</summary>
+        static SKBitmap Preview()
+        {
+            var view = Android.Runtime.Phone.Top.ContentView.FindViewById<ImageView>(Resource.Id.imageview);
+            var stream = new MemoryStream();
+            ((BitmapDrawable)view.Drawable).Bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
+            return SKBitmap.Decode(stream.ToArray());
         }
 
         static AppSession AtUploadPage()
@@ -81,7 +92,7 @@ namespace App.Tests
             using var app = AppSession.AtImagesPage();
             app.Run("item list_view 2", "tap btnSave");
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Pictures", "Caligrafer");
-            app.WaitFor("broadcast: android.intent.action.MEDIA_SCANNER_SCAN_FILE content://com.ixbetia.caligrafer.fileprovider/");
+            app.WaitFor("broadcast: android.intent.action.MEDIA_SCANNER_SCAN_FILE file:///");
             app.WaitFor("toast: Image saved in " + folder);
             app.WaitFor("intent: android.intent.action.VIEW image/jpeg content://");
             string saved = Path.Combine(folder, Path.GetFileName(AppSession.Pref(Resource.String.DestinationImagePath)).Replace("_thumb", ""));
@@ -104,12 +115,17 @@ namespace App.Tests
             app.Run("pick " + Jpeg(400, 200));
             Assert.Contains("imageview image 400x200", app.Phone.Screen());
             app.Run("tap rotate");
-            Assert.Contains("imageview image 900x1080", app.Phone.Screen());
+            Assert.Contains("imageview image 540x1080", app.Phone.Screen());
             app.Run("tap upload");
             app.WaitFor("toast: " + AppSession.Text(Resource.String.upload_success_message));
             app.WaitFor("dialog: Where should the text go on the photo?");
             Assert.StartsWith("http://127.0.0.1/uploads/", AppSession.Pref(Resource.String.translation_id));
-            app.Run("choose 3", "ok", "tap next");
+            app.Run("choose 3", "ok");
+            // Turning on after the upload turns the picked photo, not the uploaded copy: red goes bottom right.
+            app.Run("tap rotate");
+            using (var preview = Preview())
+                Assert.True(preview.GetPixel(preview.Width - 2, preview.Height - 2).Green < 80);
+            app.Run("tap next");
             Assert.Equal("bottom", AppSession.Pref(Resource.String.text_placement));
             app.WaitFor("page: 0");
             app.Run("item selectAllThemeGridViewView 0", "type edittextUserSeed On photo", "tap buttonShuffle", "back");
@@ -125,10 +141,7 @@ namespace App.Tests
                 app.Run("tap takephoto");
                 app.WaitFor("request: android.media.action.IMAGE_CAPTURE output=content://com.ixbetia.caligrafer.fileprovider/");
                 app.Run("pick " + Jpeg(40, 20, orientation));
-                var view = Android.Runtime.Phone.Top.ContentView.FindViewById<ImageView>(Resource.Id.imageview);
-                var stream = new MemoryStream();
-                ((BitmapDrawable)view.Drawable).Bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, stream);
-                using var preview = SKBitmap.Decode(stream.ToArray());
+                using var preview = Preview();
                 Assert.Equal(orientation < 5 ? 40 : 20, preview.Width);
                 var corner = preview.GetPixel(redRight ? preview.Width - 2 : 1, redBottom ? preview.Height - 2 : 1);
                 Assert.True(corner.Red > 200 && corner.Green < 80, "orientation " + orientation + ": " + corner);
@@ -136,14 +149,31 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Upload_ServiceStopped_ErrorToastAndButtonsBack()
+        public void Upload_Failing_ErrorToastOnceAndButtonsBack_NextStaysOff()
         {
             using var app = AtUploadPage();
+            string error = "toast: " + AppSession.Text(Resource.String.upload_error_message);
+            string photo = Jpeg(300, 200);
+            // A cancelled second pick leaves nothing to upload.
+            app.Run("tap selectimage", "pick " + photo, "tap selectimage", "back");
+            Assert.Contains("upload \"Upload\" disabled", app.Phone.Screen());
+            // The picked photo is gone before the upload.
+            app.Run("tap selectimage", "pick " + photo);
+            File.Delete(photo);
+            app.Run("tap upload");
+            app.WaitFor(error);
+            Assert.Contains("upload \"Upload\"\n", app.WaitForScreen("selectimage \"Select image\"\n"));
+            // The service is stopped: an earlier upload's address is not left for the next page.
             app.Run("tap selectimage", "pick " + Jpeg(300, 200));
+            PreferenceManager.GetDefaultSharedPreferences(null).Edit().PutString(AppSession.Text(Resource.String.uploaded_image_url), "http://127.0.0.1/uploads/earlier.jpg").Apply();
             AppSession.StopService();
             app.Run("tap upload");
-            app.WaitFor("toast: " + AppSession.Text(Resource.String.upload_error_message));
-            Assert.Contains("upload \"Upload\"\n", app.WaitForScreen("selectimage \"Select image\"\n"));
+            app.WaitFor(error);
+            string screen = app.WaitForScreen("selectimage \"Select image\"\n");
+            Assert.Contains("upload \"Upload\"\n", screen);
+            Assert.Contains("next \"Next\" disabled", screen);
+            Assert.Equal(2, app.Lines.Count(l => l == error));
+            Assert.Equal("", AppSession.Pref(Resource.String.translation_id));
         }
 
         [Fact]
@@ -155,18 +185,24 @@ namespace App.Tests
             using var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:80/");
             listener.Start();
+            using var held = new ManualResetEventSlim();
             var reply = Task.Run(() =>
             {
                 var context = listener.GetContext();
                 context.Request.InputStream.CopyTo(Stream.Null);
+                held.Wait();
                 byte[] body = Encoding.UTF8.GetBytes("upload_successful.html");
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             });
             app.Run("tap upload");
+            // The progress overlay shows while the upload runs, and goes when it ends.
+            app.WaitForScreen("progressBarHolder");
+            held.Set();
             app.WaitFor("toast: " + AppSession.Text(Resource.String.upload_fail_message));
             reply.Wait();
             Assert.Contains("next \"Next\" disabled", app.Phone.Screen());
+            Assert.DoesNotContain("progressBarHolder", app.Phone.Screen());
             Assert.DoesNotContain("dialog:", app.Phone.Screen());
         }
 

@@ -78,10 +78,20 @@ namespace App.Tests
         }
 
         [Fact]
-        public void NetworkReceiver_SecondStartThrows()
+        public void NetworkReceiver_SecondStartThrows_OnceFreeAStartedOneTellsItsSubscribers()
         {
             using var app = AppSession.AtThemePage();
             Assert.Throws<InvalidOperationException>(() => new NetworkStatusBroadcastReceiver().Start());
+            app.Run("menu action_settings");
+            app.WaitFor("activity: SettingsActivity");
+            var receiver = new NetworkStatusBroadcastReceiver();
+            int told = 0;
+            receiver._NetworkStatusChanged += (sender, e) => told++;
+            Phone.Send(receiver.Start);
+            app.Run("network off");
+            app.WaitFor("toast: " + AppSession.Text(Resource.String.msg_connection_lost));
+            Phone.Send(receiver.Stop);
+            Assert.Equal(1, told);
         }
     }
 }

@@ -48,6 +48,20 @@ namespace com.ixbetia.caligrafer.adapters
         {
             return position;
         }
+
+        // Ad slots and image slots have their own layouts, so a row is only recycled as its own kind.
+        public override int ViewTypeCount
+        {
+            get
+            {
+                return 2;
+            }
+        }
+
+        public override int GetItemViewType(int position)
+        {
+            return _imageUrls[position].Equals("CustomAd", StringComparison.CurrentCultureIgnoreCase) ? 1 : 0;
+        }
         // Get a View that displays the data at the specified position in the data set.
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
@@ -81,9 +95,7 @@ namespace com.ixbetia.caligrafer.adapters
                 // inflate the GridView item layout
                 view = LayoutInflater.From(_context).Inflate(Resource.Layout.image_adapter, parent, false);
             }
-            // Image slots are only filled when the list holds more than one entry, so a single
-            // entry shows an empty inflated layout.
-            if (_imageUrls.Count > 1)
+            if (_imageUrls.Count > 0)
             {
                 if (!string.IsNullOrEmpty(_imageUrls[position]))
                 {
@@ -132,9 +144,10 @@ namespace com.ixbetia.caligrafer.adapters
             {
                 _LruCache.EvictAll();
             }
-            // Capacity is resized to one entry per URL, e.g. 20 URLs allow 20 cached bitmaps; the
-            // caller must still call NotifyDataSetChanged.
-            _LruCache.Resize(uris.Count);
+            // Capacity is resized to one entry per URL, e.g. 20 URLs allow 20 cached bitmaps, and
+            // at least one, as the cache takes no size of 0; the caller must still call
+            // NotifyDataSetChanged.
+            _LruCache.Resize(Math.Max(uris.Count, 1));
             _imageUrls.Clear();
             _imageUrls.AddRange(uris);
         }

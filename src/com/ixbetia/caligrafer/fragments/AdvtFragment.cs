@@ -91,7 +91,7 @@ namespace com.ixbetia.caligrafer.fragments
             }
         }
 
-        public void ShowStaticAd()
+        public async void ShowStaticAd()
         {
             try
             {
@@ -107,6 +107,9 @@ namespace com.ixbetia.caligrafer.fragments
                     {
                         try
                         {
+                            // The entries are gathered apart and handed over whole, so the waiting
+                            // loop never reads a list that is still being filled.
+                            List<string> advts = new List<string>();
                             _advts.Clear();
                             string userData = ST.ST3(Resources.GetString(Resource.String.conf), ((MainActivity)Activity).PackageManager.GetPackageInfo(((MainActivity)Activity).ApplicationContext.PackageName, Android.Content.PM.PackageInfoFlags.MetaData).VersionName);
 
@@ -117,8 +120,9 @@ namespace com.ixbetia.caligrafer.fragments
                             {
                                 // Each entry is the service value with its quotes stripped, placed
                                 // after the resource prefix; only the first entry is ever shown.
-                                _advts.Add(Resources.GetString(Resource.String.firl) + item.ToString().Replace("\"", ""));
+                                advts.Add(Resources.GetString(Resource.String.firl) + item.ToString().Replace("\"", ""));
                             }
+                            _advts = advts;
                         }
                         catch (System.Exception)
                         {
@@ -130,9 +134,9 @@ namespace com.ixbetia.caligrafer.fragments
 
 
                     int i = 0;
-                    // Waits on the calling thread for the fetch task to fill the list, polling
-                    // once a second; after ten polls (10 x 1000 ms) it cancels and gives up, so an
-                    // empty list leaves the placeholder drawable with no download.
+                    // Waits for the fetch task to fill the list, polling once a second without
+                    // holding the calling (UI) thread; after ten polls (10 x 1000 ms) it cancels and
+                    // gives up, so an empty list leaves the placeholder drawable with no download.
                     while (_advts.Count == 0)
                     {
                         if (i == 10000)
@@ -140,7 +144,7 @@ namespace com.ixbetia.caligrafer.fragments
                             cts?.Cancel(); break;
                         }
 
-                        System.Threading.Thread.Sleep(1000);
+                        await Task.Delay(1000);
                         i = i + 1000;
                     }
 
@@ -192,7 +196,7 @@ namespace com.ixbetia.caligrafer.fragments
             {
                 // Once the ad is ready it is shown and the count drops to 1, so the label reads 1
                 // once more and the loop ends on this pass.
-                if (mInterstitialAd.IsLoaded)
+                if (mInterstitialAd != null && mInterstitialAd.IsLoaded)
                 {
                     mInterstitialAd.Show();
                     i = 1;
@@ -206,7 +210,8 @@ namespace com.ixbetia.caligrafer.fragments
                     break;
                 }
 
-                await Task.Delay(interval, token);
+                // A cancel during the delay ends the loop too, so the button is enabled below.
+                try { await Task.Delay(interval, token); } catch (TaskCanceledException) { }
             }
 
             // The skip button is enabled again only after the countdown ends, whether the ad was

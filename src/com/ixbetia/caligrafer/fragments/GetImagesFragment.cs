@@ -117,8 +117,8 @@ namespace com.ixbetia.caligrafer.fragments
         }
         private void ListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            // Rows whose item is null or empty are ignored. Ad rows hold "CustomAd", which is not
-            // empty, so they still reach ShowImage.
+            // Rows whose item is null or empty are ignored. The adapter gives an entry only once its
+            // bitmap is cached, and an ad row's "CustomAd" never is, so ad rows are ignored too.
             if (!String.IsNullOrEmpty((string)((ListView)sender).Adapter.GetItem(e.Position)))
             {
                 ShowImage(e.Position);

@@ -32,10 +32,9 @@ namespace com.ixbetia.caligrafer.fragments
 		string _ThemesNew = "";
 		string _ThemesAll = "";
 		/// <summary>
-		/// This is static, so ShowLanguageSelectionDialog shows whichever dialog was created most
-		/// recently.
+		/// Each fragment keeps its own dialog, so a destroyed activity is not held by a later one.
 		/// </summary>
-		static AlertDialog _LanguageSelectionDialog;
+		AlertDialog _LanguageSelectionDialog;
 
 		#region "New Themes"
 		GridView _GridViewNew;
@@ -267,15 +266,21 @@ namespace com.ixbetia.caligrafer.fragments
 									_ThemesNew = _ThemesNew + item.ToString().Replace("\"", "") + ";";
 								}
 
+								// All themes are joined apart and handed over whole, as the waiting
+								// loop below ends once _ThemesAll is not empty.
+								string themesAll = "";
 								foreach (var item in ((JsonObject)response).Values.ToArray()[1])
 								{
-									_ThemesAll = _ThemesAll + item.ToString().Replace("\"", "") + ";";
+									themesAll = themesAll + item.ToString().Replace("\"", "") + ";";
 								}
+								_ThemesAll = themesAll;
 								#endregion
 							}
 							catch (Exception x)
 							{
 								var message = Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
+								// Tells the waiting loop at once that no themes will come.
+								tokenSource.Cancel();
 							}
 						}, tokenSource.Token);
 						int max_wait_time = 30000;
@@ -285,8 +290,9 @@ namespace com.ixbetia.caligrafer.fragments
 						while (String.IsNullOrEmpty(_ThemesAll))
 						{
 							// It checks once per second and gives up after 30000 ms, which is 30
-							// sleeps, then shows a toast and cancels the token.
-							if (seconds_waited == max_wait_time)
+							// sleeps, or as soon as the fetch failed, then shows a toast and cancels
+							// the token.
+							if (seconds_waited == max_wait_time || tokenSource.IsCancellationRequested)
 							{
 								((Activity)Activity).RunOnUiThread(() =>
 								{
@@ -453,7 +459,7 @@ namespace com.ixbetia.caligrafer.fragments
 				});
 			}
 		}
-		private static void ShowLanguageSelectionDialog()
+		private void ShowLanguageSelectionDialog()
 		{
 			try
 			{

@@ -267,9 +267,10 @@ namespace com.ixbetia.caligrafer.fragments
                     var file = new Java.IO.File(localPath);
                     var uri = FileProvider.GetUriForFile(Activity.ApplicationContext, Resources.GetString(Resource.String.Caligrafer_FileProvider), file);
 
-                    // Asks the media scanner to index the file so it appears in gallery apps.
+                    // Asks the media scanner to index the file so it appears in gallery apps; the
+                    // scanner takes the file's own URI, not the provider's.
                     var intent = new Intent("android.intent.action.MEDIA_SCANNER_SCAN_FILE");
-                    intent.SetData(uri);
+                    intent.SetData(Android.Net.Uri.FromFile(file));
                     Activity.SendBroadcast(intent);
                     Toast.MakeText(Activity, string.Format(Resources.GetString(Resource.String.image_saved), AppPathManager.GetExternalStoragePath()), ToastLength.Short).Show();
 

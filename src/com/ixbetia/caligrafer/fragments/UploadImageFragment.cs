@@ -50,7 +50,7 @@ namespace com.ixbetia.caligrafer.fragments
         private static readonly int TakePhotoId = 7603;
         /// <summary>
         /// This is static because the nested listener class has no reference to the fragment
-        /// instance. It holds the value string of the last tapped placement.
+        /// instance. It holds the value string of the preselected or last tapped placement.
         /// </summary>
         private static string _placement = "";
         private int[] _RotateArray;
@@ -137,8 +137,9 @@ namespace com.ixbetia.caligrafer.fragments
             ((MainActivity)Activity).DisableTouchTheft(_UploadButton);
             _UploadButton.Click += (sender, e) =>
             {
-                // All navigation and source buttons stay disabled until the completion handler
-                // re-enables them, so a second upload or a page change cannot start mid-upload.
+                // All navigation and source buttons stay disabled until the completion handler, or
+                // the catch below, re-enables them, so a second upload or a page change cannot start
+                // mid-upload.
                 _SelectImageButton.Enabled = false;
                 _TakePhotoButton.Enabled = false;
                 _UploadButton.Enabled = false;
@@ -187,9 +188,10 @@ namespace com.ixbetia.caligrafer.fragments
                         // file matches the preview.
                         Bitmap imageload = LoadAndResizeBitmap(path, bitmapWidth, bitmapHeight);
 
-                        //save the resized bitmap to disk
-                        App._file = new Java.IO.File(App._dir, string.Format("Img-{0}.jpg", System.IO.Path.GetRandomFileName()));
-                        using (System.IO.FileStream os = new System.IO.FileStream(App._file.Path, System.IO.FileMode.Create))
+                        //save the resized bitmap to disk, beside the picked file, which rotation
+                        //keeps reading
+                        Java.IO.File uploadFile = new Java.IO.File(App._dir, string.Format("Img-{0}.jpg", System.IO.Path.GetRandomFileName()));
+                        using (System.IO.FileStream os = new System.IO.FileStream(uploadFile.Path, System.IO.FileMode.Create))
                         {
                             // Quality 100 keeps JPEG loss to a minimum. The size saving comes only
                             // from the downsampling above.
@@ -197,18 +199,28 @@ namespace com.ixbetia.caligrafer.fragments
                         }
 
                         string uploadUrl = AppPathManager.GetServiceUploadImageUrl();
-                        UploadFileResponse(uploadUrl, App._file.Path);
+                        UploadFileResponse(uploadUrl, uploadFile.Path);
                     }
                     catch (Exception ex)
                     {
                         Log.Debug("UploadPage", ex.Message);
+                        // The photo could not be read or resized: the user is told, and the
+                        // buttons and overlay come back as after a failed upload.
+                        Activity.RunOnUiThread(() =>
+                        {
+                            _SelectImageButton.Enabled = true;
+                            _TakePhotoButton.Enabled = true;
+                            _UploadButton.Enabled = true;
+                            _BackButton.Enabled = true;
+                            Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
+                            OutAnimation();
+                        });
                     }
                 }).Start();
             };
 
             _NextButton = _root.FindViewById<Button>(Resource.Id.next);
-            // Next is enabled only after an upload returns a URL, or after the error path in the
-            // completion handler.
+            // Next is enabled only after an upload returns a URL.
             _NextButton.Enabled = false;
             _NextButton.Click += (sender, e) =>
             {
@@ -251,8 +263,12 @@ namespace com.ixbetia.caligrafer.fragments
             try
             {
                 // The stored path is cleared first, so a cancelled or failed pick leaves Upload
-                // with nothing to read instead of an old image.
+                // with nothing to read instead of an old image; so Upload and rotate are off, and
+                // the old preview is gone, until a new image decodes.
                 _sharedPref.Edit().PutString(Activity.Resources.GetString(Resource.String.uploaded_image_path), "").Apply();
+                _UploadButton.Enabled = false;
+                _RotateImageButton.Enabled = false;
+                _ImageView.SetImageBitmap(null);
 
                 switch (requestCode)
                 {
@@ -402,6 +418,9 @@ namespace com.ixbetia.caligrafer.fragments
                     }
                     catch (Exception ex)
                     {
+                        // No URL came from this attempt, so none is left for the next page, and Next
+                        // stays off.
+                        _sharedPref.Edit().PutString(Resources.GetString(Resource.String.uploaded_image_url), "").Apply();
                         ((MainActivity)Activity).RunOnUiThread(() =>
                         {
                             try
@@ -410,9 +429,11 @@ namespace com.ixbetia.caligrafer.fragments
                                 _TakePhotoButton.Enabled = true;
                                 _UploadButton.Enabled = true;
                                 _BackButton.Enabled = true;
-                                _NextButton.Enabled = true;
+                                _NextButton.Enabled = false;
 
-                                Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
+                                // A failed upload was told already, above.
+                                if (ddce.Error == null)
+                                    Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
 
                                 OutAnimation();
                             }
@@ -459,6 +480,7 @@ namespace com.ixbetia.caligrafer.fragments
                     {
                         _RotateImageButton.Visibility = ViewStates.Gone;
                         _ProgressBarHolder.Animation = _InAnimation;
+                        _ProgressBarHolder.Visibility = ViewStates.Visible;
                         _ProgressBar.Visibility = ViewStates.Visible;
                         _ProgressBar.Progress = 0;
                         _TextView.Visibility = ViewStates.Visible;
@@ -485,6 +507,7 @@ namespace com.ixbetia.caligrafer.fragments
                     if (_ProgressBarHolder != null)
                     {
                         _ProgressBarHolder.Animation = _OutAnimation;
+                        _ProgressBarHolder.Visibility = ViewStates.Gone;
                         _ProgressBar.Visibility = ViewStates.Gone;
                         _TextView.Visibility = ViewStates.Gone;
                         _RotateImageButton.Visibility = ViewStates.Visible;
@@ -588,8 +611,9 @@ namespace com.ixbetia.caligrafer.fragments
                     _builder = new AlertDialog.Builder(((MainActivity)Activity));
                     _builder.SetTitle(Resources.GetString(Resource.String.text_placement_selection_title));
 
-                    // Index 2 is preselected in the list, but _placement is only set when the user
-                    // taps an item. Until then it stays empty.
+                    // Index 2 is preselected in the list, and _placement starts as its value, so
+                    // closing without a tap keeps it.
+                    _placement = Resources.GetStringArray(Resource.Array.text_placement_values)[2];
                     _builder.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.text_placements), 2, new DialogClickListener(Resources.GetStringArray(Resource.Array.text_placement_values)));
 
                     _builder.SetPositiveButton(Resources.GetString(Resource.String.text_placement_selection_close_btn), OkButtonClickEvent);
@@ -657,16 +681,16 @@ namespace com.ixbetia.caligrafer.fragments
                     float scaleHeight = (float)_ImageView.Height / b.Height;
 
                     Matrix matrix = new Matrix();
-                    // Steps the quarter-turn count 0, 1, 2, 3, 4, then back to 0. A count of 4
-                    // gives 360 degrees, which looks the same as 0.
-                    if (_RotateAngle > 3)
+                    // Steps the quarter-turn count 0, 1, 2, 3, then back to 0, so each tap turns.
+                    if (_RotateAngle > 2)
                         _RotateAngle = 0;
                     else
                         _RotateAngle = _RotateAngle + 1;
                     matrix.PostRotate(_RotateAngle * 90);
                     // The bitmap is scaled to the view's size before rotating, so each rotated
-                    // preview is built at view resolution rather than file resolution.
-                    matrix.PreScale(scaleWidth, scaleHeight);
+                    // preview is built at view resolution rather than file resolution; by one
+                    // factor, the smaller, so its shape stays.
+                    matrix.PreScale(Math.Min(scaleWidth, scaleHeight), Math.Min(scaleWidth, scaleHeight));
 
                     using (Bitmap resizedBitmap = Bitmap.CreateBitmap(b, 0, 0, b.Width, b.Height, matrix, true))
                     {

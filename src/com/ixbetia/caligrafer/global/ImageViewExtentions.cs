@@ -157,7 +157,12 @@ namespace com.ixbetia.caligrafer.@global
                     // 600000 ms is ten minutes.
                     webRequest.Timeout = 600000;
                
-                    lBitmap = BitmapFactory.DecodeStream(webRequest.GetResponse().GetResponseStream());
+                    // The response and its stream are closed once decoded, so no connection stays open.
+                    using (WebResponse webResponse = webRequest.GetResponse())
+                    using (System.IO.Stream responseStream = webResponse.GetResponseStream())
+                    {
+                        lBitmap = BitmapFactory.DecodeStream(responseStream);
+                    }
                     // If DecodeStream returns null, LruCache.Put throws on the null value and the
                     // catch below returns null.
                     Java.Lang.Object oldBitmap = _lruCache.Put(url, lBitmap);

@@ -42,7 +42,8 @@ namespace com.ixbetia.caligrafer.networkmanager
                 throw new InvalidOperationException("NetworkStatusBroadcase class need to be singleton.");
 
             // The registered object is a new instance. Its OnReceive raises its own event, which
-            // runs OnNetworkStatusChanged on the instance that called Start and owns _state.
+            // runs OnNetworkStatusChanged on the instance that called Start and owns _state and
+            // the subscribers.
             _broadcastReceiver = new NetworkStatusBroadcastReceiver();
             _broadcastReceiver._NetworkStatusChanged += OnNetworkStatusChanged;
             NetworkStatusMonitor.UpdateNetworkStatus();
@@ -76,16 +77,12 @@ namespace com.ixbetia.caligrafer.networkmanager
             NetworkStatusMonitor.UpdateNetworkStatus();
             if (_state != NetworkStatusMonitor.State)
             {
-                EventHandler handler = _broadcastReceiver._NetworkStatusChanged;
-                if (null != handler)
-                {
-                    // _state must be updated before calling the handler. The handler list contains
-                    // this method, so the re-entrant call sees no change and does not recurse
-                    // again.
-                    _state = NetworkStatusMonitor.State;
-                    handler(this, EventArgs.Empty);
-                    MainActivity.NetworkStatusChanged(_state == NetworkStatusMonitor.NetworkState.Good);
-                }
+                // The subscribers of this, the started instance, are told; the screen is told
+                // whether or not there are any.
+                EventHandler handler = _NetworkStatusChanged;
+                _state = NetworkStatusMonitor.State;
+                handler?.Invoke(this, EventArgs.Empty);
+                MainActivity.NetworkStatusChanged(_state == NetworkStatusMonitor.NetworkState.Good);
             }
             else if (_state == NetworkStatusMonitor.NetworkState.Bad)
             {
