@@ -55,7 +55,7 @@ namespace com.ixbetia.caligrafer.fragments
         private static string _placement = "";
         private int[] _RotateArray;
         private int _RotateAngle;
-        private static AlertDialog _TextAlignmentSelectionDialog;
+        private AlertDialog _TextAlignmentSelectionDialog;
         private AlertDialog.Builder _builder;
 
         public override View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
@@ -604,8 +604,8 @@ namespace com.ixbetia.caligrafer.fragments
             {
                 _sharedPref = PreferenceManager.GetDefaultSharedPreferences(Application.Context);
 
-                // The builder and dialog are created once per fragment instance. The dialog is
-                // kept in a static field so the static Show method can reach it.
+                // The builder and dialog are created once per fragment instance, and kept by it, so
+                // a destroyed activity is not held by a later one.
                 if (_builder == null)
                 {
                     _builder = new AlertDialog.Builder(((MainActivity)Activity));
@@ -646,7 +646,7 @@ namespace com.ixbetia.caligrafer.fragments
             }
         }
 
-        private static void ShowTextPlacementSelectionDialog()
+        private void ShowTextPlacementSelectionDialog()
         {
             try
             {
