@@ -52,7 +52,7 @@ namespace com.ixbetia.caligrafer.fragments
             {
                 // The ad is only created here; loading waits for LoadAdvertisement, and a failure
                 // leaves the field null, which LoadAdvertisement checks for.
-                mInterstitialAd = new InterstitialAd((MainActivity)Activity)
+                mInterstitialAd = new InterstitialAd(Activity)
                 {
                     AdUnitId=Activity.Resources.GetString(Resource.String.fullscreen_ad_unit_id)
                 };

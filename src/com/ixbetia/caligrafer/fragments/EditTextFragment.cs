@@ -36,7 +36,7 @@ namespace com.ixbetia.caligrafer.fragments
                 // earlier run is never read as the result for new text.
                 sharedPref.Edit().PutString(Resources.GetString(Resource.String.sharedPreferenceNumberOfImagesKey), "").Apply();
 
-                _imm = (InputMethodManager)((MainActivity)Activity).GetSystemService(Context.InputMethodService);
+                _imm = (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
                 EditText editText = _root.FindViewById<EditText>(Resource.Id.edittextUserSeed);
                 ((MainActivity)Activity).DisableTouchTheft(editText);
                 editText.Hint = Resources.GetString(Resource.String.pleaseEnterSomeTextHere) + "; " + sharedPref.GetString(Resources.GetString(Resource.String.sharedPreferenceSelectedFontFamilyKey), Resources.GetString(Resource.String.defaultFontFamily));
@@ -74,9 +74,9 @@ namespace com.ixbetia.caligrafer.fragments
                         Regex regex = new Regex(MainActivity.ctrlCharFilterRegex);
                         if (regex.IsMatch(editText.Text))
                         {
-                            ((MainActivity)Activity).RunOnUiThread(() => {
+                            Activity.RunOnUiThread(() => {
                                 string message = string.Format(Resources.GetString(Resource.String.invalidCharactersForFontFamily), sharedPref.GetString(Resources.GetString(Resource.String.sharedPreferenceSelectedFontFamilyKey), Resources.GetString(Resource.String.defaultFontFamily)));
-                                Toast.MakeText((MainActivity)Activity, message, ToastLength.Short).Show();
+                                Toast.MakeText(Activity, message, ToastLength.Short).Show();
                             });
                             return;
                         }

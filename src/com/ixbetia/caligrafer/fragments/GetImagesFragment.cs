@@ -91,7 +91,7 @@ namespace com.ixbetia.caligrafer.fragments
                         }
                         if (list.Count > 0)
                         {
-                            ((Activity)((MainActivity)Activity)).RunOnUiThread(() =>
+                            Activity.RunOnUiThread(() =>
                             {
                                 UpdateImageList(list);
                                 OutAnimation();
@@ -106,9 +106,9 @@ namespace com.ixbetia.caligrafer.fragments
                     }
                     catch (Exception e)
                     {
-                        ((Activity)((MainActivity)Activity)).RunOnUiThread(() =>
+                        Activity.RunOnUiThread(() =>
                         {
-                            Toast.MakeText((MainActivity)Activity, Activity.Resources.GetString(Resource.String.Facing_problem_msg), ToastLength.Short).Show();
+                            Toast.MakeText(Activity, Activity.Resources.GetString(Resource.String.Facing_problem_msg), ToastLength.Short).Show();
                             ((MainActivity)Activity).SetPageType(typeof(SelectThemeFragment));
                         });
                     }
@@ -151,9 +151,9 @@ namespace com.ixbetia.caligrafer.fragments
             }
             catch (Exception e)
             {
-                ((Activity)((MainActivity)Activity)).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
-                    Toast.MakeText((MainActivity)Activity, Activity.Resources.GetString(Resource.String.SelectSignReference), ToastLength.Short).Show();
+                    Toast.MakeText(Activity, Activity.Resources.GetString(Resource.String.SelectSignReference), ToastLength.Short).Show();
                 });
             }
         }
@@ -173,15 +173,15 @@ namespace com.ixbetia.caligrafer.fragments
                 {
                     _ListView.Visibility = ViewStates.Visible;
                     ImageAdapter imageAdapter = new ImageAdapter();
-                    imageAdapter.AddImages((MainActivity)Activity, images);
+                    imageAdapter.AddImages(Activity, images);
                     _ListView.Adapter = imageAdapter;
                 }
             }
             catch (Exception e)
             {
-                ((Activity)((MainActivity)Activity)).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
-                    Toast.MakeText((MainActivity)Activity, Activity.Resources.GetString(Resource.String.Error_caused_while_opening_images), ToastLength.Short).Show();
+                    Toast.MakeText(Activity, Activity.Resources.GetString(Resource.String.Error_caused_while_opening_images), ToastLength.Short).Show();
                 });
             }
         }
@@ -233,9 +233,9 @@ namespace com.ixbetia.caligrafer.fragments
             }
             catch (Exception e)
             {
-                ((Activity)((MainActivity)Activity)).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
-                    Toast.MakeText((MainActivity)Activity, Activity.Resources.GetString(Resource.String.Facing_problem_msg), ToastLength.Short).Show();
+                    Toast.MakeText(Activity, Activity.Resources.GetString(Resource.String.Facing_problem_msg), ToastLength.Short).Show();
                 });
                 // A null return tells the caller the request failed. The user has already been
                 // told here.

@@ -138,7 +138,7 @@ namespace com.ixbetia.caligrafer.fragments
 			}
 			catch (Exception x)
 			{
-				((Activity)Activity).RunOnUiThread(() =>
+				Activity.RunOnUiThread(() =>
 				{
 					Toast.MakeText(Activity, Resources.GetString(Resource.String.app_try_later), ToastLength.Long).Show();
 				});
@@ -179,7 +179,7 @@ namespace com.ixbetia.caligrafer.fragments
 			}
 			catch (Exception x)
 			{
-				((Activity)Activity).RunOnUiThread(() =>
+				Activity.RunOnUiThread(() =>
 				{
 					Toast.MakeText(Activity, Resources.GetString(Resource.String.app_try_later), ToastLength.Long).Show();
 				});
@@ -214,7 +214,7 @@ namespace com.ixbetia.caligrafer.fragments
 					{
 						#region Function to populate on UI
 
-						((Activity)Activity).RunOnUiThread(() =>
+						Activity.RunOnUiThread(() =>
 						{
 							#region "Texts"
 							// Both grids and titles are hidden and the loader is shown before the
@@ -294,7 +294,7 @@ namespace com.ixbetia.caligrafer.fragments
 							// the token.
 							if (seconds_waited == max_wait_time || tokenSource.IsCancellationRequested)
 							{
-								((Activity)Activity).RunOnUiThread(() =>
+								Activity.RunOnUiThread(() =>
 								{
 									Toast.MakeText(Activity, Resources.GetString(Resource.String.system_toast_network_operation_failed), ToastLength.Long).Show();
 								});
@@ -315,14 +315,14 @@ namespace com.ixbetia.caligrafer.fragments
 						#endregion
 
 						//Function to populate on UI
-						((Activity)Activity).RunOnUiThread(() =>
+						Activity.RunOnUiThread(() =>
 						{
 							#region "New Themes"
 							// The new-themes grid and its title stay hidden when the service
 							// returned no new themes.
 							if (_ThemesNew.Length > 0)
 							{
-								_ThemeAdapterNew = new ThemeAdapter((MainActivity)Activity, _ThemesNew);
+								_ThemeAdapterNew = new ThemeAdapter(Activity, _ThemesNew);
 								_GridViewNew.Adapter = _ThemeAdapterNew;
 								_GridViewNew.Visibility = ViewStates.Visible;
 								_TitleNew.Visibility = ViewStates.Visible;
@@ -330,7 +330,7 @@ namespace com.ixbetia.caligrafer.fragments
 							#endregion
 
 							#region "All Themes"
-							_ThemeAdapterAll = new ThemeAdapter((MainActivity)Activity, _ThemesAll);
+							_ThemeAdapterAll = new ThemeAdapter(Activity, _ThemesAll);
 							_GridViewAll.Adapter = _ThemeAdapterAll;
 							_GridViewAll.Visibility = ViewStates.Visible;
 							_TitleAll.Visibility = ViewStates.Visible;
@@ -341,7 +341,7 @@ namespace com.ixbetia.caligrafer.fragments
 					catch (Exception x)
 					{
 						var message = Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
-						((Activity)Activity).RunOnUiThread(() =>
+						Activity.RunOnUiThread(() =>
 						{
 							Toast.MakeText(Activity, Resources.GetString(Resource.String.app_toast_trylater), ToastLength.Long).Show();
 						});
@@ -453,7 +453,7 @@ namespace com.ixbetia.caligrafer.fragments
 			}
 			catch (Exception x)
 			{
-				((Activity)Activity).RunOnUiThread(() =>
+				Activity.RunOnUiThread(() =>
 				{
 					Toast.MakeText(Activity, Resources.GetString(Resource.String.app_try_later), ToastLength.Long).Show();
 				});

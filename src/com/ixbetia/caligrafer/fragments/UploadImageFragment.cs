@@ -110,7 +110,7 @@ namespace com.ixbetia.caligrafer.fragments
                     App._file = new Java.IO.File(App._dir, string.Format("Img-{0}.jpg", System.IO.Path.GetRandomFileName()));
                     // The authority must match a FileProvider declared in the manifest, otherwise
                     // GetUriForFile throws and the camera never starts.
-                    Android.Net.Uri photoURI = FileProvider.GetUriForFile(((MainActivity)Activity).ApplicationContext, BuildConfig.APPLICATION_ID + ".fileprovider", App._file);
+                    Android.Net.Uri photoURI = FileProvider.GetUriForFile(Activity.ApplicationContext, BuildConfig.APPLICATION_ID + ".fileprovider", App._file);
                     intent.PutExtra(MediaStore.ExtraOutput, photoURI);
                     StartActivityForResult(intent, TakePhotoId);
                 }
@@ -288,7 +288,7 @@ namespace com.ixbetia.caligrafer.fragments
                         Intent mediaScanIntent = new Intent(Intent.ActionMediaScannerScanFile);
                         Android.Net.Uri contentUri = Android.Net.Uri.FromFile(App._file);
                         mediaScanIntent.SetData(contentUri);
-                        ((MainActivity)Activity).SendBroadcast(mediaScanIntent);
+                        Activity.SendBroadcast(mediaScanIntent);
 
                         if (App._file != null)
                         {
@@ -359,11 +359,11 @@ namespace com.ixbetia.caligrafer.fragments
                     {
                         if(ddce.Error != null)
                         {
-                            ((MainActivity) Activity).RunOnUiThread(() =>
+                            Activity.RunOnUiThread(() =>
                             {
                                 try
                                 {
-                                    Toast.MakeText(((MainActivity) Activity), Resources.GetString(Resource.String.upload_error_message), ToastLength.Long)
+                                    Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_error_message), ToastLength.Long)
                                         .Show();
                                 }
                                 catch (Exception) { }
@@ -386,7 +386,7 @@ namespace com.ixbetia.caligrafer.fragments
                         // always sees this attempt's result.
                         _sharedPref.Edit().PutString(Resources.GetString(Resource.String.uploaded_image_url), response + "").Apply();
 
-                        ((MainActivity) Activity).RunOnUiThread(
+                        Activity.RunOnUiThread(
                             () =>
                             {
                                 try
@@ -404,11 +404,11 @@ namespace com.ixbetia.caligrafer.fragments
                                     // Only a real URL enables Next and opens the placement dialog.
                                     if (response == "upload_successful.html" || response == "")
                                     {
-                                        Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.upload_fail_message), ToastLength.Long).Show();
+                                        Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_fail_message), ToastLength.Long).Show();
                                     }
                                     else
                                     {
-                                        Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.upload_success_message), ToastLength.Long).Show();
+                                        Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_success_message), ToastLength.Long).Show();
                                         ShowTextPlacementSelectionDialog();
                                         _NextButton.Enabled = true;
                                     }
@@ -421,7 +421,7 @@ namespace com.ixbetia.caligrafer.fragments
                         // No URL came from this attempt, so none is left for the next page, and Next
                         // stays off.
                         _sharedPref.Edit().PutString(Resources.GetString(Resource.String.uploaded_image_url), "").Apply();
-                        ((MainActivity)Activity).RunOnUiThread(() =>
+                        Activity.RunOnUiThread(() =>
                         {
                             try
                             {
@@ -433,7 +433,7 @@ namespace com.ixbetia.caligrafer.fragments
 
                                 // A failed upload was told already, above.
                                 if (ddce.Error == null)
-                                    Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
+                                    Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
 
                                 OutAnimation();
                             }
@@ -446,7 +446,7 @@ namespace com.ixbetia.caligrafer.fragments
                 // RunOnUiThread.
                 client.UploadProgressChanged += (s, e) =>
                 {
-                    ((MainActivity) Activity).RunOnUiThread(() =>
+                    Activity.RunOnUiThread(() =>
                     {
                         _ProgressBar.Progress = e.ProgressPercentage;
                     });
@@ -608,7 +608,7 @@ namespace com.ixbetia.caligrafer.fragments
                 // a destroyed activity is not held by a later one.
                 if (_builder == null)
                 {
-                    _builder = new AlertDialog.Builder(((MainActivity)Activity));
+                    _builder = new AlertDialog.Builder(Activity);
                     _builder.SetTitle(Resources.GetString(Resource.String.text_placement_selection_title));
 
                     // Index 2 is preselected in the list, and _placement starts as its value, so
@@ -639,9 +639,9 @@ namespace com.ixbetia.caligrafer.fragments
             }
             catch (Exception ex)
             {
-                ((MainActivity) Activity).RunOnUiThread(() =>
+                Activity.RunOnUiThread(() =>
                 {
-                    Toast.MakeText(((MainActivity)Activity), Resources.GetString(Resource.String.unable_to_create_text_placement_dialog), ToastLength.Long).Show();
+                    Toast.MakeText(Activity, Resources.GetString(Resource.String.unable_to_create_text_placement_dialog), ToastLength.Long).Show();
                 });
             }
         }
