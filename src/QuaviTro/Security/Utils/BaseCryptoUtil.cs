@@ -79,7 +79,7 @@ namespace QuaviTro.Security.Utils
                 {
                     arrInpBuff[i] = arrByteData[i];
                 }
-                int iLength = objBFECB.Encrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
+                objBFECB.Encrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
                 return arrOutBuff;
             }
             catch (Exception e)
@@ -105,7 +105,6 @@ namespace QuaviTro.Security.Utils
                 BlowfishNET.BlowfishECB objBFECB = new BlowfishNET.BlowfishECB(arrBFKey, 0, arrBFKey.Length);
                 byte[] arrInpBuff = new byte[BlowFishSize + 1];
                 byte[] arrOutBuff = new byte[BlowFishSize + 1];
-                int iEncrLength = arrEncrByteData.Length;
                 for (i = 0; i < arrEncrByteData.Length; i++)
                 {
                     arrInpBuff[i] = arrEncrByteData[i];
@@ -143,8 +142,7 @@ namespace QuaviTro.Security.Utils
                     arrInpBuff[i] = arrText[i];
                 }
                 int iLength = objBFECB.Encrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
-                string encryptedText = Convert.ToBase64String(arrOutBuff, 0, iLength);
-                return encryptedText;
+                return Convert.ToBase64String(arrOutBuff, 0, iLength);
             }
             catch (Exception e)
             {
@@ -164,8 +162,6 @@ namespace QuaviTro.Security.Utils
         {
             try
             {
-
-                int iEncrLength = strEncrText.Length;
                 int i;
                 byte[] arrBFKey = Encoding.UTF8.GetBytes(BlowFishKey);
                 BlowfishNET.BlowfishECB objBFECB = new BlowfishNET.BlowfishECB(arrBFKey, 0, arrBFKey.Length);
@@ -176,15 +172,14 @@ namespace QuaviTro.Security.Utils
                 {
                     arrInpBuff[i] = arrByteData[i];
                 }
-                int iPlainTextDatalen = objBFECB.Decrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
+                objBFECB.Decrypt(arrInpBuff, 0, arrOutBuff, 0, BlowFishSize + 1);
                 List<byte> arrPlainText = new List<byte>();
                 for (i = 0; i < arrOutBuff.Length; i++)
                 {
                     if (arrOutBuff[i] != 0)
                         arrPlainText.Add(arrOutBuff[i]);
                 }
-                string strPlainText = Encoding.UTF8.GetString(arrPlainText.ToArray());
-                return strPlainText;
+                return Encoding.UTF8.GetString(arrPlainText.ToArray());
             }
             catch
             {

@@ -278,7 +278,7 @@ namespace com.ixbetia.caligrafer.fragments
 							}
 							catch (Exception x)
 							{
-								var message = Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
+								Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
 								// Tells the waiting loop at once that no themes will come.
 								tokenSource.Cancel();
 							}
@@ -340,7 +340,7 @@ namespace com.ixbetia.caligrafer.fragments
 					}
 					catch (Exception x)
 					{
-						var message = Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
+						Log.Debug(Resources.GetString(Resource.String.app_em), x.Message);
 						Activity.RunOnUiThread(() =>
 						{
 							Toast.MakeText(Activity, Resources.GetString(Resource.String.app_toast_trylater), ToastLength.Long).Show();
@@ -463,10 +463,9 @@ namespace com.ixbetia.caligrafer.fragments
 		{
 			try
 			{
-				AlertDialog alertDialogBuilder = _LanguageSelectionDialog;
-				if (alertDialogBuilder != null)
+				if (_LanguageSelectionDialog != null)
 				{
-					alertDialogBuilder.Show();
+					_LanguageSelectionDialog.Show();
 				}
 			}
 			catch (Exception x) { }

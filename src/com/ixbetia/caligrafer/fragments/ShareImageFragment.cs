@@ -66,7 +66,7 @@ namespace com.ixbetia.caligrafer.fragments
                             }
                     catch (Exception ex)
                     {
-                        var x = Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
+                        Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
                     }
                 };
                 return _root;
@@ -253,7 +253,7 @@ namespace com.ixbetia.caligrafer.fragments
                 }
                 catch (Exception ex)
                 {
-                    var x = Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
+                    Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
                     Toast.MakeText(Activity, Resource.String.cant_share, ToastLength.Short).Show();
                 }
             });
@@ -284,7 +284,7 @@ namespace com.ixbetia.caligrafer.fragments
                 }
                 catch (Exception ex)
                 {
-                    var x = Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
+                    Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
                     Activity.RunOnUiThread(() => {
                         Toast.MakeText(Activity, Resource.String.cant_save, ToastLength.Short).Show();
                     });
@@ -354,7 +354,7 @@ namespace com.ixbetia.caligrafer.fragments
             }
             catch (Exception ex)
             {
-                var x = Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
+                Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
             }
             
         }
@@ -370,7 +370,7 @@ namespace com.ixbetia.caligrafer.fragments
             }
             catch (Exception ex)
             {
-                var x = Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
+                Android.Util.Log.Debug(Resources.GetString(Resource.String.Tag), ex.Message);
             }
         }
     }

@@ -159,7 +159,7 @@ namespace com.ixbetia.caligrafer.fragments
                         //load the image into memory
                         BitmapFactory.Options options = new BitmapFactory.Options();
                         options.InJustDecodeBounds = true;
-                        Bitmap bitmap = BitmapFactory.DecodeFile(path, options);
+                        BitmapFactory.DecodeFile(path, options);
                         int bitmapHeight = options.OutHeight;
                         int bitmapWidth = options.OutWidth;
 
@@ -195,7 +195,7 @@ namespace com.ixbetia.caligrafer.fragments
                         {
                             // Quality 100 keeps JPEG loss to a minimum. The size saving comes only
                             // from the downsampling above.
-                            bool bCompress = imageload.Compress(Bitmap.CompressFormat.Jpeg, 100, os);
+                            imageload.Compress(Bitmap.CompressFormat.Jpeg, 100, os);
                         }
 
                         string uploadUrl = AppPathManager.GetServiceUploadImageUrl();
@@ -384,7 +384,7 @@ namespace com.ixbetia.caligrafer.fragments
 
                         // The extracted URL is stored even when it is empty, so the next page
                         // always sees this attempt's result.
-                        _sharedPref.Edit().PutString(Resources.GetString(Resource.String.uploaded_image_url), response + "").Apply();
+                        _sharedPref.Edit().PutString(Resources.GetString(Resource.String.uploaded_image_url), response).Apply();
 
                         Activity.RunOnUiThread(
                             () =>
@@ -454,7 +454,7 @@ namespace com.ixbetia.caligrafer.fragments
 
                 // The file is sent as a raw POST body with this content type.
                 client.Headers.Add("Content-Type", "binary/octet-stream");
-                var resultTask = client.UploadFileTaskAsync(url, "POST", file);
+                client.UploadFileTaskAsync(url, "POST", file);
             }
             catch (Exception e)
             {
@@ -650,8 +650,7 @@ namespace com.ixbetia.caligrafer.fragments
         {
             try
             {
-                AlertDialog dialog = _TextAlignmentSelectionDialog;
-                dialog?.Show();
+                _TextAlignmentSelectionDialog?.Show();
             }
             catch (Exception e)
             {
@@ -665,7 +664,7 @@ namespace com.ixbetia.caligrafer.fragments
             {
                 _ImageView.DrawingCacheEnabled = true;
                 _ImageView.BuildDrawingCache(true);
-                Bitmap croppedImage = _ImageView.GetDrawingCache(true);
+                _ImageView.GetDrawingCache(true);
 
                 // Rotation is always redrawn from the file on disk at the absolute angle, so
                 // repeated taps do not compound scaling loss.

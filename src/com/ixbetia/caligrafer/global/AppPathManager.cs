@@ -41,7 +41,7 @@ namespace com.ixbetia.caligrafer.@global
                 Java.IO.File lSpHomeFile = new Java.IO.File(lSpHome);
                 if (!lSpHomeFile.Exists())
                 {
-                    bool lIsMkdirs = lSpHomeFile.Mkdirs();
+                    lSpHomeFile.Mkdirs();
                 }
             }
             catch (Exception e)
@@ -78,9 +78,8 @@ namespace com.ixbetia.caligrafer.@global
         /// </summary>
         public static String GetExternalStoragePath()
         {
-            String lHome = Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures)
+            return Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures)
                                                       .AbsolutePath, "Caligrafer");
-            return lHome;
         }
 
         public static String GetLocalFilePath(String url)

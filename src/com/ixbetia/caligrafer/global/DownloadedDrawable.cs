@@ -28,14 +28,14 @@ namespace com.ixbetia.caligrafer.@global
         public BitmapDownloaderTask GetBitmapDownloaderTask()
         {
             BitmapDownloaderTask task = null;
-            bool getTask = _bitmapDownloaderTaskReference != null && _bitmapDownloaderTaskReference.TryGetTarget(out task);
+            _bitmapDownloaderTaskReference?.TryGetTarget(out task);
             return task;
         }
 
         public BitmapCacheTask GetBitmapCacheTask()
         {
             BitmapCacheTask task = null;
-            bool getTask = _bitmapCacheTaskReference != null && _bitmapCacheTaskReference.TryGetTarget(out task);
+            _bitmapCacheTaskReference?.TryGetTarget(out task);
             return task;
         }
     }

@@ -165,7 +165,7 @@ namespace com.ixbetia.caligrafer.@global
                     }
                     // If DecodeStream returns null, LruCache.Put throws on the null value and the
                     // catch below returns null.
-                    Java.Lang.Object oldBitmap = _lruCache.Put(url, lBitmap);
+                    _lruCache.Put(url, lBitmap);
                 }
                 
                 return lBitmap;

@@ -51,7 +51,7 @@ namespace com.ixbetia.caligrafer.networkmanager
             // state differs from it.
             _state = NetworkStatusMonitor.State;
 
-            Intent start = Application.Context.RegisterReceiver(_broadcastReceiver,
+            Application.Context.RegisterReceiver(_broadcastReceiver,
                                                                 new IntentFilter(ConnectivityManager.ConnectivityAction));
         }
 
