@@ -100,11 +100,11 @@ namespace com.ixbetia.caligrafer.adapters
                 if (!string.IsNullOrEmpty(_imageUrls[position]))
                 {
                     var path = AppPathManager.GetLocalFilePath(_imageUrls[position]);
-                    var progressBarHolder = view.FindViewById<ProgressBar>(Resource.Id.adaptProgress);
-                    var themelayout = view.FindViewById<TextView>(Resource.Id.adaptText);
-                    if (themelayout != null)
+                    var progressBar = view.FindViewById<ProgressBar>(Resource.Id.adaptProgress);
+                    var pathText = view.FindViewById<TextView>(Resource.Id.adaptText);
+                    if (pathText != null)
                     {
-                        themelayout.SetText(path, TextView.BufferType.Normal);
+                        pathText.SetText(path, TextView.BufferType.Normal);
                     }
                     var queryImage = view.FindViewById<ImageView>(Resource.Id.adaptImage);
                     if (queryImage != null)
@@ -112,7 +112,7 @@ namespace com.ixbetia.caligrafer.adapters
                         var bmap = (Bitmap)_LruCache.Get(_imageUrls[position]);
                         if (bmap != null)
                         {
-                            progressBarHolder.Visibility = ViewStates.Gone;
+                            progressBar.Visibility = ViewStates.Gone;
                             queryImage.SetImageBitmap(bmap);
                             queryImage.Visibility = ViewStates.Visible;
                         }
@@ -121,14 +121,14 @@ namespace com.ixbetia.caligrafer.adapters
                             // On a cache miss a BitmapCacheTask fills the cache, and the
                             // DownloadedDrawable holding the task marks which download this
                             // ImageView is waiting for.
-                            var task = new BitmapCacheTask(this, queryImage, progressBarHolder, ref _LruCache);
+                            var task = new BitmapCacheTask(this, queryImage, progressBar, ref _LruCache);
                             queryImage.SetImageDrawable(new DownloadedDrawable(task, Color.Transparent));
                             task.Execute(_imageUrls[position]);
                             // 300 pixel minimum height keeps the cell visible while its bitmap is
                             // still loading.
                             queryImage.SetMinimumHeight(300);
                             queryImage.Visibility = ViewStates.Visible;
-                            progressBarHolder.Visibility = ViewStates.Visible;
+                            progressBar.Visibility = ViewStates.Visible;
                         }
                     }
                 }

@@ -114,9 +114,9 @@ namespace com.ixbetia.caligrafer.fragments
                             string userData = ST.ST3(Resources.GetString(Resource.String.conf), ((MainActivity)Activity).PackageManager.GetPackageInfo(((MainActivity)Activity).ApplicationContext.PackageName, Android.Content.PM.PackageInfoFlags.MetaData).VersionName);
 
 
-                            var obj = JsonValue.Parse((await NetworkManager.GetServiceResponse(AppPathManager.GetStaticAdUrl() + '/' + Uri.EscapeDataString(userData)))["posturl"]);
+                            var images = JsonValue.Parse((await NetworkManager.GetServiceResponse(AppPathManager.GetStaticAdUrl() + '/' + Uri.EscapeDataString(userData)))["posturl"]);
 
-                            foreach (var item in obj)
+                            foreach (var item in images)
                             {
                                 // Each entry is the service value with its quotes stripped, placed
                                 // after the resource prefix; only the first entry is ever shown.
@@ -150,13 +150,13 @@ namespace com.ixbetia.caligrafer.fragments
 
                 }
 
-                BitmapCacheTask mBtd = new BitmapCacheTask(_image, ref _LruCache);
+                BitmapCacheTask bitmapCacheTask = new BitmapCacheTask(_image, ref _LruCache);
 
-                _image.SetImageDrawable(new DownloadedDrawable(mBtd, Color.Transparent));
+                _image.SetImageDrawable(new DownloadedDrawable(bitmapCacheTask, Color.Transparent));
 
 
                 if (_advts.Count > 0)
-                    mBtd.Execute(new string[] { _advts[0] });
+                    bitmapCacheTask.Execute(new string[] { _advts[0] });
 
 
             }

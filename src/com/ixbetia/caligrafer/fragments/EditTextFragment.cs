@@ -101,13 +101,13 @@ namespace com.ixbetia.caligrafer.fragments
 
                         ((MainActivity)Activity).SetNextPage(Resource.Id.navigation_show_images);
                     }
-                    catch (Java.Lang.IllegalStateException e2)
+                    catch (Java.Lang.IllegalStateException ex)
                     {
-                        Log.Debug("Caligrafer", e2.Message);
+                        Log.Debug("Caligrafer", ex.Message);
                     }
-                    catch (Exception e3)
+                    catch (Exception ex)
                     {
-                        Log.Debug("Caligrafer", e3.Message);
+                        Log.Debug("Caligrafer", ex.Message);
                     }
                 });
 
@@ -131,9 +131,9 @@ namespace com.ixbetia.caligrafer.fragments
                             mainActivity.SetPreviousPage(Resource.Id.navigation_enter_text);
                         }
                     }
-                    catch (Exception e2)
+                    catch (Exception ex)
                     {
-                        Log.Debug("Caligrafer", e2.Message);
+                        Log.Debug("Caligrafer", ex.Message);
                     }
                 });
                 return _root;

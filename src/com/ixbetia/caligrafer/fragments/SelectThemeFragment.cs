@@ -166,11 +166,11 @@ namespace com.ixbetia.caligrafer.fragments
 				// The chosen theme is saved before moving on, so the edit fragment reads it when
 				// it updates its hint.
 				_sharedPref.Edit().PutString(Resources.GetString(Resource.String.saved_theme), selectedTheme).Apply();
-				EditTextFragment fragment1 = (EditTextFragment)((MainActivity)Activity).GetFragmentInstance(typeof(EditTextFragment));
-				if (fragment1 != null)
+				EditTextFragment editTextFragment = (EditTextFragment)((MainActivity)Activity).GetFragmentInstance(typeof(EditTextFragment));
+				if (editTextFragment != null)
 				{
-					fragment1.UpdateTextHint();
-					fragment1.ShowKeyboard();
+					editTextFragment.UpdateTextHint();
+					editTextFragment.ShowKeyboard();
 				}
 				MainActivity mainActivity = (MainActivity)Activity;
 				mainActivity.DisableOptionsMenu();
@@ -284,7 +284,7 @@ namespace com.ixbetia.caligrafer.fragments
 							}
 						}, tokenSource.Token);
 						int max_wait_time = 30000;
-						int seconds_waited = 0;
+						int time_waited = 0;
 						// Only _ThemesAll is polled, so a response that fills just the new themes
 						// still counts as pending; _ThemesNew may stay empty after the loop.
 						while (String.IsNullOrEmpty(_ThemesAll))
@@ -292,7 +292,7 @@ namespace com.ixbetia.caligrafer.fragments
 							// It checks once per second and gives up after 30000 ms, which is 30
 							// sleeps, or as soon as the fetch failed, then shows a toast and cancels
 							// the token.
-							if (seconds_waited == max_wait_time || tokenSource.IsCancellationRequested)
+							if (time_waited == max_wait_time || tokenSource.IsCancellationRequested)
 							{
 								Activity.RunOnUiThread(() =>
 								{
@@ -302,7 +302,7 @@ namespace com.ixbetia.caligrafer.fragments
 								break;
 							}
 							Thread.Sleep(1000);
-							seconds_waited = seconds_waited + 1000;
+							time_waited = time_waited + 1000;
 						}
 						
 						// On timeout or a failed parse the "all" grid gets one entry, the default
@@ -423,7 +423,7 @@ namespace com.ixbetia.caligrafer.fragments
 					// Passing -1 means no language is preselected. The listener maps the clicked
 					// index into languageValues, which must line up with languageNames.
 					alertDialogBuilder.SetSingleChoiceItems(Resources.GetStringArray(Resource.Array.languageNames), -1, new DialogClickListener(this.Resources.GetStringArray(Resource.Array.languageValues)));
-					alertDialogBuilder.SetPositiveButton(Resources.GetString(Resource.String.app_proceed), (ss, ee) =>
+					alertDialogBuilder.SetPositiveButton(Resources.GetString(Resource.String.app_proceed), (sender, e) =>
 					{
 						try
 						{

@@ -86,10 +86,10 @@ namespace com.ixbetia.caligrafer.fragments
                 {
                     // The view is looked up again from _root. If OnCreateView failed before _root
                     // was set, this throws and the catch shows the toast.
-                    var _imgThemes = _root.FindViewById<ImageView>(Resource.Id.imgThemes);
-                    if (_imgThemes != null)
+                    var imgThemes = _root.FindViewById<ImageView>(Resource.Id.imgThemes);
+                    if (imgThemes != null)
                     {
-                        _imgThemes.SetImageBitmap(bitmap);
+                        imgThemes.SetImageBitmap(bitmap);
                     }
                 }
                 catch (Exception ex)
@@ -274,13 +274,13 @@ namespace com.ixbetia.caligrafer.fragments
                     Activity.SendBroadcast(intent);
                     Toast.MakeText(Activity, string.Format(Resources.GetString(Resource.String.image_saved), AppPathManager.GetExternalStoragePath()), ToastLength.Short).Show();
 
-                    var intent2 = new Intent(Intent.ActionView);
-                    intent2.SetType("image/jpeg");
-                    intent2.AddFlags(ActivityFlags.GrantReadUriPermission);
+                    var viewIntent = new Intent(Intent.ActionView);
+                    viewIntent.SetType("image/jpeg");
+                    viewIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
                     // SetDataAndType sets the URI and type together. SetType alone would clear the
                     // data.
-                    intent2.SetDataAndType(uri, "image/jpeg");
-                    StartActivity(intent2);
+                    viewIntent.SetDataAndType(uri, "image/jpeg");
+                    StartActivity(viewIntent);
                 }
                 catch (Exception ex)
                 {
@@ -302,13 +302,13 @@ namespace com.ixbetia.caligrafer.fragments
                 builder.SetTitle(Resources.GetString(Resource.String.want_to_share_message));
                 builder.SetMessage(Resources.GetString(Resource.String.new_theme_message))
                 .SetNegativeButton(Resources.GetString(Resource.String.no), (senderAlert, args) => { })
-                .SetPositiveButton(Resources.GetString(Resource.String.yes), (ss, ee) => {
+                .SetPositiveButton(Resources.GetString(Resource.String.yes), (senderAlert, args) => {
                     // Reloads the themes only if that fragment already exists, then returns to the
                     // first page either way.
-                    var editFragment = (SelectThemeFragment)((MainActivity)Activity).GetFragmentInstance(typeof(SelectThemeFragment));
-                    if (editFragment != null)
+                    var selectThemeFragment = (SelectThemeFragment)((MainActivity)Activity).GetFragmentInstance(typeof(SelectThemeFragment));
+                    if (selectThemeFragment != null)
                     {
-                        editFragment.GetThemes();
+                        selectThemeFragment.GetThemes();
                     }
                     ((MainActivity)Activity).SetFirstPage();
                 });

@@ -55,7 +55,7 @@ namespace com.ixbetia.caligrafer.fragments
         private static string _placement = "";
         private int[] _RotateArray;
         private int _RotateAngle;
-        private AlertDialog _TextAlignmentSelectionDialog;
+        private AlertDialog _TextPlacementSelectionDialog;
         private AlertDialog.Builder _builder;
 
         public override View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
@@ -186,7 +186,7 @@ namespace com.ixbetia.caligrafer.fragments
 
                         // This also applies the rotation the user chose on screen, so the uploaded
                         // file matches the preview.
-                        Bitmap imageload = LoadAndResizeBitmap(path, bitmapWidth, bitmapHeight);
+                        Bitmap resizedBitmap = LoadAndResizeBitmap(path, bitmapWidth, bitmapHeight);
 
                         //save the resized bitmap to disk, beside the picked file, which rotation
                         //keeps reading
@@ -195,7 +195,7 @@ namespace com.ixbetia.caligrafer.fragments
                         {
                             // Quality 100 keeps JPEG loss to a minimum. The size saving comes only
                             // from the downsampling above.
-                            imageload.Compress(Bitmap.CompressFormat.Jpeg, 100, os);
+                            resizedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, os);
                         }
 
                         string uploadUrl = AppPathManager.GetServiceUploadImageUrl();
@@ -353,11 +353,11 @@ namespace com.ixbetia.caligrafer.fragments
 
                 // The outcome arrives only through this handler. UploadFileResponse returns before
                 // the upload ends, so its return value is not the server reply.
-                client.UploadFileCompleted += delegate (object s, UploadFileCompletedEventArgs ddce)
+                client.UploadFileCompleted += delegate (object s, UploadFileCompletedEventArgs e)
                 {
                     try
                     {
-                        if(ddce.Error != null)
+                        if(e.Error != null)
                         {
                             Activity.RunOnUiThread(() =>
                             {
@@ -373,12 +373,12 @@ namespace com.ixbetia.caligrafer.fragments
                         _ProgressBar.Progress = 100;
 
                         
-                        string responseBytes = Encoding.Default.GetString(ddce.Result);
+                        string responseText = Encoding.Default.GetString(e.Result);
 
                         // The server reply is searched for the first http URL. Match converts to
                         // its matched text, which is empty when nothing matched.
                         Regex regex = new Regex("http://[a-zA-z0-9./]*");
-                        Match match = regex.Match(responseBytes);
+                        Match match = regex.Match(responseText);
 
                         response = match + "";
 
@@ -432,7 +432,7 @@ namespace com.ixbetia.caligrafer.fragments
                                 _NextButton.Enabled = false;
 
                                 // A failed upload was told already, above.
-                                if (ddce.Error == null)
+                                if (e.Error == null)
                                     Toast.MakeText(Activity, Resources.GetString(Resource.String.upload_error_message), ToastLength.Long).Show();
 
                                 OutAnimation();
@@ -634,7 +634,7 @@ namespace com.ixbetia.caligrafer.fragments
                         catch (Exception e) { }
                     }));
 
-                    _TextAlignmentSelectionDialog = _builder.Create();
+                    _TextPlacementSelectionDialog = _builder.Create();
                 }
             }
             catch (Exception ex)
@@ -650,7 +650,7 @@ namespace com.ixbetia.caligrafer.fragments
         {
             try
             {
-                _TextAlignmentSelectionDialog?.Show();
+                _TextPlacementSelectionDialog?.Show();
             }
             catch (Exception e)
             {
@@ -670,14 +670,14 @@ namespace com.ixbetia.caligrafer.fragments
                 // repeated taps do not compound scaling loss.
                 BitmapDrawable bitmapDrawable = new BitmapDrawable(BitmapFactory.DecodeFile(App._file.Path));
 
-                using (Bitmap b = Bitmap.CreateBitmap(bitmapDrawable.IntrinsicWidth, bitmapDrawable.IntrinsicHeight, Bitmap.Config.Argb8888))
-                using (Canvas ourCanvas = new Canvas(b))
+                using (Bitmap bitmap = Bitmap.CreateBitmap(bitmapDrawable.IntrinsicWidth, bitmapDrawable.IntrinsicHeight, Bitmap.Config.Argb8888))
+                using (Canvas canvas = new Canvas(bitmap))
                 {
-                    bitmapDrawable.SetBounds(0, 0, ourCanvas.Width, ourCanvas.Height);
-                    bitmapDrawable.Draw(ourCanvas);
+                    bitmapDrawable.SetBounds(0, 0, canvas.Width, canvas.Height);
+                    bitmapDrawable.Draw(canvas);
 
-                    float scaleWidth = (float)_ImageView.Width / b.Width;
-                    float scaleHeight = (float)_ImageView.Height / b.Height;
+                    float scaleWidth = (float)_ImageView.Width / bitmap.Width;
+                    float scaleHeight = (float)_ImageView.Height / bitmap.Height;
 
                     Matrix matrix = new Matrix();
                     // Steps the quarter-turn count 0, 1, 2, 3, then back to 0, so each tap turns.
@@ -691,7 +691,7 @@ namespace com.ixbetia.caligrafer.fragments
                     // factor, the smaller, so its shape stays.
                     matrix.PreScale(Math.Min(scaleWidth, scaleHeight), Math.Min(scaleWidth, scaleHeight));
 
-                    using (Bitmap resizedBitmap = Bitmap.CreateBitmap(b, 0, 0, b.Width, b.Height, matrix, true))
+                    using (Bitmap resizedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true))
                     {
                         _ImageView.SetImageBitmap(resizedBitmap);
                     }
@@ -709,9 +709,9 @@ namespace com.ixbetia.caligrafer.fragments
         {
             string[] text_position;
 
-            public DialogClickListener(string[] a)
+            public DialogClickListener(string[] textPositions)
             {
-                text_position = a;
+                text_position = textPositions;
             }
 
             /// <summary>

@@ -42,7 +42,7 @@ namespace com.ixbetia.caligrafer.@global
     public class BitmapCacheTask : AsyncTask<string, Java.Lang.Void, Bitmap>
     {
         private LruCache _lruCache;
-        private ImageAdapter _context;
+        private ImageAdapter _adapter;
         /// <summary>
         /// Weak references, so a pending download does not keep views alive after they are gone.
         /// </summary>
@@ -53,14 +53,14 @@ namespace com.ixbetia.caligrafer.@global
         /// The cache reference is copied into the field, so reassigning the caller's variable later
         /// does not affect this task.
         /// </summary>
-        public BitmapCacheTask(ImageAdapter context, ImageView imageView, ProgressBar progressBar, 
+        public BitmapCacheTask(ImageAdapter adapter, ImageView imageView, ProgressBar progressBar, 
                                ref LruCache lruCache)
         {
             if (imageView == null)
             {
                 throw new ArgumentNullException("imageView");
             }
-            _context = context;
+            _adapter = adapter;
             _lruCache = lruCache;
             
             _imageViewReference = new WeakReference<ImageView>(imageView );
@@ -74,7 +74,7 @@ namespace com.ixbetia.caligrafer.@global
             {
                 throw new ArgumentNullException("imageView");
             }
-            _context = null;
+            _adapter = null;
             _lruCache = lruCache;
             
             _imageViewReference = new WeakReference<ImageView>(imageView);
@@ -125,8 +125,8 @@ namespace com.ixbetia.caligrafer.@global
                     // A null bitmap from a failed download clears the image.
                     lImageView.SetImageBitmap(bitmap);
 
-                    if (_context != null)
-                        _context.NotifyDataSetChanged();
+                    if (_adapter != null)
+                        _adapter.NotifyDataSetChanged();
                 }
             }
         }
