@@ -86,7 +86,7 @@ namespace App.Tests
             app.WaitFor("activity: SettingsActivity");
             var receiver = new NetworkStatusBroadcastReceiver();
             int told = 0;
-            receiver._NetworkStatusChanged += (sender, e) => told++;
+            receiver.NetworkStatusChanged += (sender, e) => told++;
             Phone.Send(receiver.Start);
             app.Run("network off");
             app.WaitFor("toast: " + AppSession.Text(Resource.String.msg_connection_lost));

@@ -81,10 +81,10 @@ namespace com.ixbetia.caligrafer.networkmanager
     {
         public WebClientEx(CookieContainer cookieContainer)
         {
-            _CookieContainer = cookieContainer;
+            CookieContainer = cookieContainer;
         }
 
-        public CookieContainer _CookieContainer { get; private set; }
+        public CookieContainer CookieContainer { get; private set; }
 
         /// <summary>
         /// Only HTTP requests get the shared cookies. Other schemes go out without them.
@@ -99,7 +99,7 @@ namespace com.ixbetia.caligrafer.networkmanager
             }
             else
             {
-                httpRequest.CookieContainer = _CookieContainer;
+                httpRequest.CookieContainer = CookieContainer;
                 return httpRequest;
             }
         }

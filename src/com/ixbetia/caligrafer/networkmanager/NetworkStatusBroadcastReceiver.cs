@@ -21,7 +21,7 @@ namespace com.ixbetia.caligrafer.networkmanager
         /// </summary>
         private static NetworkStatusBroadcastReceiver _broadcastReceiver = null;
         private NetworkStatusMonitor.NetworkState _state;
-        public event EventHandler _NetworkStatusChanged;
+        public event EventHandler NetworkStatusChanged;
 
         public NetworkStatusBroadcastReceiver()
         {
@@ -45,7 +45,7 @@ namespace com.ixbetia.caligrafer.networkmanager
             // runs OnNetworkStatusChanged on the instance that called Start and owns _state and
             // the subscribers.
             _broadcastReceiver = new NetworkStatusBroadcastReceiver();
-            _broadcastReceiver._NetworkStatusChanged += OnNetworkStatusChanged;
+            _broadcastReceiver.NetworkStatusChanged += OnNetworkStatusChanged;
             NetworkStatusMonitor.UpdateNetworkStatus();
             // The baseline is taken before registering, so later broadcasts notify only when the
             // state differs from it.
@@ -57,7 +57,7 @@ namespace com.ixbetia.caligrafer.networkmanager
 
         public override void OnReceive(Context context, Intent intent)
         {
-            EventHandler handler = _NetworkStatusChanged;
+            EventHandler handler = NetworkStatusChanged;
             if (null != handler)
             {
                 handler(this, EventArgs.Empty);
@@ -79,7 +79,7 @@ namespace com.ixbetia.caligrafer.networkmanager
             {
                 // The subscribers of this, the started instance, are told; the screen is told
                 // whether or not there are any.
-                EventHandler handler = _NetworkStatusChanged;
+                EventHandler handler = NetworkStatusChanged;
                 _state = NetworkStatusMonitor.State;
                 handler?.Invoke(this, EventArgs.Empty);
                 MainActivity.NetworkStatusChanged(_state == NetworkStatusMonitor.NetworkState.Good);
